@@ -12,6 +12,7 @@ public partial class gameSystem
             -1,
             -1,
             -1,
+            481,
             481
         };
         string[] menuStr = new string[]

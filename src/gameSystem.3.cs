@@ -26,7 +26,7 @@ public partial class gameSystem {
 
 	private static readonly string[] skill_name_tbl;
 	private static readonly string[] skill_setumei_tbl;
-	private static string[] item_nam_tbl;
+	private string[] item_nam_tbl;
 	private static string[] item_setumei_tbl;
 
 	public int[] GetParam(GameLib app, int chr) {
@@ -421,7 +421,7 @@ public partial class gameSystem {
 	
 			// Both entries open the quest screen. The main or sub choice is carried through
 			// selSys.
-			var tbl = new Delegate[] { menu_quest_init, menu_quest_init };
+			var tbl = new Action<GameLib>[] { menu_quest_init, menu_quest_init };
 
 			tbl[app.selSys](app);
 		}

@@ -2,16 +2,11 @@ public partial class gameSystem
 {
 	private SHARED_DATA shared_data;
 	private int[][] btl_mission_point;
-	private short[][] skill_data_tbl;
 	private int[] stat_darw_list;
 	private short[] stat_darw_icon_tbl;
 	private short[][] bt_map_kousei_dat;
 	private string[] zoku_name_tbl;
-	private string[][] menu_sel_str_tbl;
-	private string[][] menu_sel_ans_str_tbl;
 	private int[][] item_effect_no_tbl;
-	private static readonly string[] skill_name_tbl;
-	private static string[] item_nam_tbl;
 
 	//リザルト画面
 	void btl_draw_result(GameLib app)

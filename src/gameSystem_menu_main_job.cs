@@ -6,9 +6,8 @@ public partial class gameSystem {
 	float[,] zukan_cam_tbl;
 	int[] soubi_idx_tbl;
 	int[][] spe_job_get_board_tbl;
-	string[][] menu_sel_str_tbl;
-	string[][] menu_sel_ans_str_tbl;
-	string[] job_str_tbl;
+	static string[][] menu_sel_str_tbl;
+	static string[][] menu_sel_ans_str_tbl;
 	string[] job_setumei_tbl;
 	
 	/// <summary>
