@@ -14,7 +14,7 @@ public partial class gameSystem {
 	public const long _KEY_DIR_SC_UP = 1L << KEY_DIR_SC_UP, _KEY_DIR_SC_DN = 1L << KEY_DIR_SC_DN, _KEY_DIR_0 = 1L << 14;
 	public const long _KEY_DIR_9 = 1L << KEY_DIR_9, _KEY_DIR_15 = 1L << 29, _KEY_DIR_ANA_ALL3 = 1L << KEY_DIR_ANA_ALL3;
 
-	public class GameLib {
+	public partial class GameLib {
 		// Stage 1: menus, job, equipment, quests and records.
 		public bool battle_flg;
 		public int btl_model_del_flg, btl_model_load_flg, btl_ply_max, cptDrw, dialogFlg;

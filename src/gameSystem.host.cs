@@ -2,6 +2,12 @@ using System;
 using System.Collections.Generic;
 
 public partial class gameSystem {
+	// Device storage (stubs/Storage.cs): save blocks are files in storage.Folder. Blocks: 0 sys_save,
+	// 1 scr_hensu, 2 scr_flg, 6 kakin_hensu.
+	public readonly Storage storage = new Storage();
+	void data_idx_load(GameLib app, sbyte[] arr, int block) { }
+	void data_idx_load_short(GameLib app, short[] arr, int block) { }
+
 	void M_postScale(int chr, float x, float y, float z) { }
 	void M_postTranslate2(int chr, float x, float y, float z) { }
 	void chr_btl_animation_all_stop(GameLib app, int chr, int a) { }

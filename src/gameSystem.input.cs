@@ -2,6 +2,10 @@ using System;
 using System.Collections.Generic;
 
 public partial class gameSystem {
+	public partial class GameLib {
+		public string dialog_msg;	// the text dialog() shows
+	}
+
 	void sys_key_req(int id, int x, int y, int w, int h, int a6, int a7) { }
 	void drag_area_set(int id, int x, int y, int w, int h, int a6, int a7, int a8, int a9, int a10, int a11, int a12, int a13) { }
 	int get_sc_key_idx(long bits) => 0;
@@ -9,6 +13,13 @@ public partial class gameSystem {
 	void kill_menu() { }
 	void menu_exec(GameLib app, int mode) { }
 	void dialog(GameLib app, string msg) { }
+	// The frame runs these while dialogFlg != 0 (instead of the menus), and draws the dialog after cock_wrt.
+	void dialog_ctrl(GameLib app) { }
+	void dialog_draw(GameLib app) { }
+	// The host's input for one frame: keys held (bit masks as in joy) and the touch, if any. Sets joy, joyTrg
+	// and joyCnt (a touch inside an area that sys_key_req registered last frame sets 1L << id in joyTrg),
+	// then clears the registered areas for the new frame.
+	public void key_input_set(GameLib app, long held, bool touchDown, int tx, int ty) { }
 	void sel_ctrl_sub_init(GameLib app, int kind, int cur, int count, int cols, int wrap) { }
 	void sel_ctrl_init(GameLib app, int kind, int cur, int count) { }
 	int sel_ctrl(GameLib app) => 0;
