@@ -22,7 +22,7 @@ public partial class gameSystem {
 	// Touch id of the paid-point shop button (drawButtonKakinPointShop).
 	const int KAKIN_POINT_BUTTON_ID = KEY_DIR_7;
 
-	void put(Prim p) {
+	void prim_put(Prim p) {
 		p.X += g2d_ox;
 		p.Y += g2d_oy;
 		renderer.Add(p);
@@ -45,7 +45,7 @@ public partial class gameSystem {
 		if (s == null) return;
 		int sz = size < 0 ? font_size : size;
 		if ((flags & 1) != 0) x -= str_width(s, sz) / 2;
-		put(new Prim { Kind = "text", Text = s, X = x, Y = y, Size = sz, Color = draw_color, Flags = flags });
+		prim_put(new Prim { Kind = "text", Text = s, X = x, Y = y, Size = sz, Color = draw_color, Flags = flags });
 	}
 
 	void drawStringCenter(string s, int x, int y) { drawString_sub(null, s, x, y, 1); }
@@ -83,7 +83,7 @@ public partial class gameSystem {
 
 	int str_getWidth(string s) => str_width(s, font_size);
 
-	void str_canvas_flush() { put(new Prim { Kind = "flush" }); }
+	void str_canvas_flush() { prim_put(new Prim { Kind = "flush" }); }
 
 	void draw_ptn(GameLib app, int ptn, int x, int y) {
 		draw_ptn_sub2f(app, ptn, x, y, 1f, 1f, 0, 100, 100, 0, 0, 0, 0, 0, 0);
@@ -100,14 +100,14 @@ public partial class gameSystem {
 
 	// Scale as factors; alpha percent.
 	void draw_ptn_sub2f(GameLib app, int ptn, int x, int y, float sx, float sy, int a7, int alpha, int a9, int a10, int a11, int a12, int a13, int a14, int a15) {
-		put(new Prim { Kind = "sprite", Ptn = ptn, X = x, Y = y,
+		prim_put(new Prim { Kind = "sprite", Ptn = ptn, X = x, Y = y,
 			W = (int)(app.all_ptn[ptn * 4 + 2] * sx), H = (int)(app.all_ptn[ptn * 4 + 3] * sy),
 			Sx = sx, Sy = sy, Alpha = alpha, Color = 0xffffff });
 	}
 
 	// n dashes step px apart where a number would stand.
 	void minus_draw_ptn(GameLib app, int x, int y, int n, int step) {
-		put(new Prim { Kind = "number", Text = new string('-', n), X = x, Y = y, W = n * step, Color = draw_color });
+		prim_put(new Prim { Kind = "number", Text = new string('-', n), X = x, Y = y, W = n * step, Color = draw_color });
 		for (int i = 0; i < n; i++) draw_ptn(app, KAZU_MINUS_PTN, x + i * step, y);
 	}
 
@@ -122,10 +122,10 @@ public partial class gameSystem {
 		string s = n.ToString();
 		int step = pitch != 0 ? pitch : get_ptn_width(app, KAZU_PTN);
 		int left = align == 0 ? x - s.Length * step : x;
-		put(new Prim { Kind = "number", Text = s, X = left, Y = y, W = s.Length * step, Color = col & 0xffffff, Flags = align });
+		prim_put(new Prim { Kind = "number", Text = s, X = left, Y = y, W = s.Length * step, Color = col & 0xffffff, Flags = align });
 		for (int i = 0; i < s.Length; i++) {
 			int p = s[i] == '-' ? KAZU_MINUS_PTN : KAZU_PTN + (s[i] - '0');
-			put(new Prim { Kind = "sprite", Ptn = p, X = left + i * step, Y = y,
+			prim_put(new Prim { Kind = "sprite", Ptn = p, X = left + i * step, Y = y,
 				W = app.all_ptn[p * 4 + 2], H = app.all_ptn[p * 4 + 3], Color = col & 0xffffff });
 		}
 	}
@@ -138,7 +138,7 @@ public partial class gameSystem {
 
 	// Alpha is the top byte of argb.
 	void fillRectRGB(int x, int y, int w, int h, int argb, int a6, int a7) {
-		put(new Prim { Kind = "rect", X = x, Y = y, W = w, H = h, Color = argb, Alpha = ((argb >> 24) & 0xff) * 100 / 255 });
+		prim_put(new Prim { Kind = "rect", X = x, Y = y, W = w, H = h, Color = argb, Alpha = ((argb >> 24) & 0xff) * 100 / 255 });
 	}
 
 	void _fillRect(int x, int y, int w, int h) {
@@ -147,7 +147,7 @@ public partial class gameSystem {
 
 	// flags: window type (1 plain, 8 panel, 4 notice, 16 button; | 0x4000 highlighted); cur 0 none, 2 normal, 3 highlighted.
 	void window_draw(GameLib app, int x, int y, int w, int h, int flags, int cur, int alpha) {
-		put(new Prim { Kind = "window", X = x, Y = y, W = w, H = h, Flags = flags, Cur = cur, Alpha = alpha });
+		prim_put(new Prim { Kind = "window", X = x, Y = y, W = w, H = h, Flags = flags, Cur = cur, Alpha = alpha });
 	}
 
 	void draw_win_cur_area(GameLib app, int x, int y, int w, int h, int flg, int cur, int alpha, long id) {
@@ -220,12 +220,12 @@ public partial class gameSystem {
 		fillRectRGB(mx, y + b / 2 - 6, 12, 12, unchecked((int)0xffffffff), 0, 1);
 	}
 
-	void req_flush(int a) { put(new Prim { Kind = "flush" }); }
+	void req_flush(int a) { prim_put(new Prim { Kind = "flush" }); }
 
 	// Seven args: drawing is re-based on a w x h target at (x, y) and clipped to it; one arg: the screen.
 	void g2d_req_init(float zoom, float x = 0, float y = 0, float w = 640, float h = 960, float cx = 320, float cy = 480) {
 		g2d_ox = 0; g2d_oy = 0;
-		put(new Prim { Kind = "clip", X = (int)x, Y = (int)y, W = (int)w, H = (int)h });
+		prim_put(new Prim { Kind = "clip", X = (int)x, Y = (int)y, W = (int)w, H = (int)h });
 		g2d_ox = (int)x; g2d_oy = (int)y;
 	}
 
@@ -233,7 +233,7 @@ public partial class gameSystem {
 
 	void clip_apply() {
 		int[] c = clip_enable_flg && clip_cur != null ? clip_cur : clip_full();
-		put(new Prim { Kind = "clip", X = c[0], Y = c[1], W = c[2], H = c[3] });
+		prim_put(new Prim { Kind = "clip", X = c[0], Y = c[1], W = c[2], H = c[3] });
 	}
 
 	void setClipPush() { clip_stack.Push(clip_cur); }
@@ -248,20 +248,20 @@ public partial class gameSystem {
 		clip_apply();
 	}
 
-	void draw_2d_req_draw(GameLib app) { put(new Prim { Kind = "flush" }); }
+	void draw_2d_req_draw(GameLib app) { prim_put(new Prim { Kind = "flush" }); }
 
-	void i3d_flush(GameLib app) { put(new Prim { Kind = "flush" }); }
+	void i3d_flush(GameLib app) { prim_put(new Prim { Kind = "flush" }); }
 
 	// One textured quad: texture img, source rect px,py,pw,ph, scale sw/sh %, rev -1 = no flip.
 	void SprReqSub(Texture img, int x, int y, int px, int py, int pw, int ph, int ax, int ay, int sw, int sh, int deg, int rev, int mode, int alpha, int col) {
-		put(new Prim { Kind = "quad", Ptn = img.Id, X = x - ax, Y = y - ay, W = pw * sw / 100, H = ph * sh / 100,
+		prim_put(new Prim { Kind = "quad", Ptn = img.Id, X = x - ax, Y = y - ay, W = pw * sw / 100, H = ph * sh / 100,
 			SrcX = px, SrcY = py, SrcW = pw, SrcH = ph, Sx = sw / 100f, Sy = sh / 100f, Alpha = alpha, Color = col,
 			Mirror = rev >= 0 && (rev & 1) != 0 });
 	}
 
 	// The whole texture img at x, y (its size is unknown to the placeholders: W, H 0 = natural size).
 	void _drawImageNum(GameLib app, int img, int x, int y) {
-		put(new Prim { Kind = "quad", Ptn = shared_data.all_img[img].Id, X = x, Y = y, Alpha = 100, Color = 0xffffff });
+		prim_put(new Prim { Kind = "quad", Ptn = shared_data.all_img[img].Id, X = x, Y = y, Alpha = 100, Color = 0xffffff });
 	}
 
 	// Alpha % of the key-cursor button: a pulse 60..100 over 32 frames.
