@@ -109,12 +109,14 @@ public partial class gameSystem {
 			var (gs, app) = NewGame();
 			app.scr_hensu[738] = 10;
 			app.scr_hensu[562] = 7;				// a bonus stays
+			gs.sint_add2(app, app.scr_hensu, 394, 1115, 999); app.scr_hensu[410] = 500;
 			gs.ply_job_chg(app, 0, 4, 0);
 			Assert.Equal(4, app.scr_hensu[3394]);
 			Assert.Equal(new short[] { 8 + 10, 11 + 20, 14 + 40, 4 + 10, 5 + 10 },
 				new[] { app.scr_hensu[418], app.scr_hensu[474], app.scr_hensu[490], app.scr_hensu[498], app.scr_hensu[506] });
 			Assert.Equal(70 + 140, gs.sint_get2(app, app.scr_hensu, 402, 1123));
 			Assert.Equal(7, app.scr_hensu[562]);
+			Assert.Equal((210, 18), (gs.sint_get2(app, app.scr_hensu, 394, 1115), (int)app.scr_hensu[410]));	// clamped to the new maxima
 		}
 
 		[Fact]
