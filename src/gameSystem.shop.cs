@@ -69,10 +69,8 @@ public partial class gameSystem {
 		gatya_rare_str_tbl = new[] { "ノーマル", "レア", "スーパーレア", "ウルトラレア", "レジェンド" };
 		// Odds in % as [row][selOpt][rank]: row 0 for the point and ticket draws, row 3 for the board draw.
 		int[][] odds = { new[] { 70, 20, 8, 2 }, new[] { 50, 30, 15, 5 }, new[] { 30, 40, 22, 8 }, new[] { 60, 25, 12, 3 } };
+		int[][] boardOdds = { new[] { 80, 15, 4, 1 }, new[] { 60, 25, 12, 3 }, new[] { 40, 35, 19, 6 }, new[] { 65, 22, 10, 3 } };
 		gatya_rare_tbl = new int[4][][];
-		for (int i = 0; i < 4; i++) {
-			gatya_rare_tbl[i] = new int[4][];
-			for (int j = 0; j < 4; j++) gatya_rare_tbl[i][j] = (int[])odds[j].Clone();
-		}
+		for (int i = 0; i < 4; i++) gatya_rare_tbl[i] = i == 3 ? boardOdds : odds;
 	}
 }
