@@ -9,7 +9,7 @@ public partial class gameSystem {
 			var gs = new gameSystem();
 			var app = new GameLib();
 			gs.item_nam_tbl = new[] { "なし", "どうのつるぎ", "てつのよろい", "ぎんのたて", "かぜのゆびわ" };
-			gs.spe_job_get_board_tbl = new[] { new[] { 0, 7 } };
+			gs.spe_job_get_board_tbl = new[] { new[] { 0, 5 } };
 			app.sys_save[KEY_DIR_ASTER] = 1;
 			app.selMax = 5;
 			app.selSys = 1;
@@ -26,8 +26,8 @@ public partial class gameSystem {
 		[Fact]
 		public void EveryShopStateDrawsItsKeyText() {
 			var states = new (string name, Action<gameSystem, GameLib> set, string[] texts)[] {
-				("notice", (g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.kakin_shop_flg = 0; }, new[] { "ＯＫ", "LPPの購入は有料コンテンツです。" }),
-				("top", (g, a) => { a.selSys = 0; a.selGrp = 1; a.kakin_shop_flg = 0; },
+				("notice", (g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.kakin_shop_flg = 0; a.kakin_gatya_flg = 0; }, new[] { "ＯＫ", "LPPの購入は有料コンテンツです。" }),
+				("top", (g, a) => { a.selSys = 0; a.selGrp = 1; a.kakin_shop_flg = 0; a.kakin_gatya_flg = 0; },
 					new[] { "アイテムを購入する", "ふくびき生成に挑戦！！", "広告の消去、LPPを購入する", "「広告消去」購入の復元/LPP情報の更新", "レビューを投稿する", "LPPやふくびきチケットを使用して", "所持金" }),
 				("save prompt", (g, a) => { a.selGrp = 0; a.selItm = 0; }, new[] { "買い物画面へ進む" }),
 				("shopping", (g, a) => { a.selGrp = 0; a.selItm = 1; }, new[] { "アイテム購入", "買い物終了" }),
@@ -58,8 +58,8 @@ public partial class gameSystem {
 			w.kakin_menu_draw(wa, 0);
 			Assert.Equal(new[] { "store:review" }, w.web_view.Opened);
 			// From the title the whole screen moves up 180 and the offset is left for the caller.
-			var (t0, _) = Draw((g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.kakin_shop_flg = 0; });
-			var (t1, ta) = Draw((g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.title_jump = 1; });
+			var (t0, _) = Draw((g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.kakin_shop_flg = 0; a.kakin_gatya_flg = 0; });
+			var (t1, ta) = Draw((g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.title_jump = 1; a.kakin_gatya_flg = 0; });
 			Assert.Equal(70, ta.menu_ret_posy_ofs);
 			Assert.Equal(Text(t0, "ＯＫ").Y - 180, Text(t1, "ＯＫ").Y);
 			Assert.False(t1.renderer.HasText("所持金"));
@@ -70,7 +70,7 @@ public partial class gameSystem {
 		[InlineData(14999, false)]
 		[InlineData(15000, true)]
 		public void PurchaseEntryGreysAtThePointLimit(int points, bool over) {
-			var (gs, app) = Draw((g, a) => { a.selSys = 0; a.selGrp = 2; a.kakin_shop_flg = 0; g.sint_add(a, a.kakin_hensu, 0, points); });
+			var (gs, app) = Draw((g, a) => { a.selSys = 0; a.selGrp = 2; a.kakin_shop_flg = 0; a.kakin_gatya_flg = 0; g.sint_add(a, a.kakin_hensu, 0, points); });
 			Assert.Equal(over, Text(gs, "広告の消去、LPPを購入する").Color == 9737364);
 			Assert.Equal(over, gs.renderer.HasText("LPPの所持制限を超えています。"));
 			Assert.Equal(!over, gs.renderer.HasText("LPPの購入はこちらから行えます。"));
@@ -118,7 +118,7 @@ public partial class gameSystem {
 			Assert.True(gs.renderer.HasText("スーパーレアの出現確率【" + gs.get_str_small_num(app, gs.gatya_rare_tbl[0][0][1], 1) + "％】"));
 			Assert.True(gs.renderer.HasText("てつのよろい") && gs.renderer.HasText("ぎんのたて"));
 			Assert.False(gs.renderer.HasText("どうのつるぎ"));
-			(gs, app) = Draw((g, a) => { list(g, a); a.selEqu = 1; a.have_item_list[7] = 4096 | 3; a.have_item_list[14] = 4096 | 7; });
+			(gs, app) = Draw((g, a) => { list(g, a); a.selEqu = 1; a.have_item_list[7] = 4096 | 2; a.have_item_list[14] = 4096 | 5; });
 			Assert.True(gs.renderer.HasText("スーパーレアの出現確率【" + gs.get_str_small_num(app, gs.gatya_rare_tbl[3][0][1], 1) + "％】"));
 			var boards = gs.renderer.Prims.Where(p => p.Kind == "text" && p.Text.EndsWith("の成長盤")).ToList();
 			Assert.Equal(new[] { 0xffffff, 0xff0000 }, boards.Select(p => p.Color & 0xffffff));
