@@ -18,7 +18,7 @@ public partial class gameSystem {
 	int sint_bit_get(GameLib app, short[] arr, int b, int cells, int bit) => (arr[b + bit / 16] >> (bit % 16)) & 1;
 	void sint_bit_set(GameLib app, short[] arr, int b, int cells, int bit, int val) {
 		int i = b + bit / 16, m = 1 << (bit % 16);
-		arr[i] = unchecked((short)(val != 0 ? arr[i] | m : arr[i] & ~m));
+		arr[i] = unchecked((short)(val != 0 ? (arr[i] & 0xffff) | m : arr[i] & ~m));
 	}
 	// Decimal with thousands commas.
 	string get_str_large_num(GameLib app, int n, int flag) => n.ToString("#,0", CultureInfo.InvariantCulture);
