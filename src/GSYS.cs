@@ -13,11 +13,14 @@ public class GSYS : MonoBehaviour {
 	public int TouchX, TouchY;
 	// The layer bits the last Update asked cock_wrt for, and what it returned.
 	public int LayerFlg, LayerRet;
+	// The save folder; null = Storage.DefaultFolder.
+	public string SaveFolder;
 
 	public void Start() {
 		gs = new gameSystem();
 		app = new gameSystem.GameLib();
 		gs.gameLibWork = app;
+		if (SaveFolder != null) gs.storage.Folder = SaveFolder;
 		gs.gsys_start(app);
 	}
 
