@@ -73,7 +73,7 @@ public partial class gameSystem {
 		return 0x1C3;
 	}
 
-	int get_skill_icon(int skill) => skill >= SKILL_PASSIVE_TOP ? 0x1C5 : 0x1C4;
+	int get_skill_icon(int skill) => skill < SKILL_ACTIVE_TOP ? 0x1C5 : 0x1C4;
 
 	string skl_setumei_chk(GameLib app, int chr, string s, int skill) => s;
 
@@ -85,31 +85,29 @@ public partial class gameSystem {
 	// Mana held: the two-cell value of GetParam's slot 12.
 	int GetEnergy(GameLib app, int chr) => sint_get(app, app.scr_hensu, 746 + chr * 2);
 
-	// Skills 0-7 are used in battle; from 8 each job has a passive skill in three ranks
-	// (job_passive_skill_tbl[job] / 3 is its rank-1 id).
-	const int SKILL_PASSIVE_TOP = 8;
-	static readonly string[] skill_active_names = { "ファイア", "ブリザド", "サンダー", "ケアル", "ガード", "強撃", "連続攻撃", "挑発" };
-	static readonly string[] skill_active_texts = {
-		"敵一体に炎のダメージ", "敵一体に氷のダメージ", "敵一体に雷のダメージ", "味方一人のＨＰを回復",
-		"１ターン受けるダメージを半減", "敵一体に強力な一撃", "敵一体に２回攻撃", "敵の攻撃を引きつける" };
+	// Skills 0-35 are the jobs' passive skills, three ranks each (job j: 3j..3j+2, and
+	// job_passive_skill_tbl[j] / 3 == 3j); 36-79 battle techniques in four tiers; 80-94 magic of five
+	// elements in three ranks. 94 is the last id the 18-cell skill bits hold.
+	const int SKILL_ACTIVE_TOP = 36;
 	static readonly string[] skill_passive_names = { "ＨＰアップ", "ＭＰアップ", "ＳＴＲアップ", "ＶＩＴアップ", "ＩＮＴアップ", "ＳＰＤアップ",
 		"会心率アップ", "回避率アップ", "魔法防御アップ", "回復量アップ", "獲得ＥＸＰアップ", "獲得ゴールドアップ" };
-	static readonly string[] rank_str = { "Ⅰ", "Ⅱ", "Ⅲ" };
+	static readonly string[] skill_waza_names = { "斬撃", "突き", "連続攻撃", "強撃", "ガード", "挑発", "盗む", "狙い撃ち", "回し蹴り", "癒しの歌", "影縫い" };
+	static readonly string[] skill_magic_names = { "炎", "氷", "雷", "風", "光" };
+	static readonly string[] rank_str = { "Ⅰ", "Ⅱ", "Ⅲ", "Ⅳ" };
 
 	static string[] SkillNameTable() {
-		var t = new List<string>(skill_active_names);
-		foreach(var s in skill_passive_names) {
-			foreach(var r in rank_str) t.Add(s + r);
-		}
+		var t = new List<string>();
+		foreach(var s in skill_passive_names) for(int r = 0; r < 3; r++) t.Add(s + rank_str[r]);
+		foreach(var s in skill_waza_names) for(int r = 0; r < 4; r++) t.Add(s + rank_str[r]);
+		foreach(var s in skill_magic_names) for(int r = 0; r < 3; r++) t.Add(s + "の魔法" + rank_str[r]);
 		return t.ToArray();
 	}
 
 	static string[] SkillTextTable() {
 		var t = new List<string>();
-		foreach(var s in skill_active_texts) { t.Add(s); t.Add("（戦闘中に使用）"); }
-		foreach(var s in skill_passive_names) {
-			for(int r = 0; r < 3; r++) { t.Add(s + "の効果を得る"); t.Add("（常時発動・ランク" + (r + 1) + "）"); }
-		}
+		foreach(var s in skill_passive_names) for(int r = 0; r < 3; r++) { t.Add(s + "の効果を得る"); t.Add("（常時発動・ランク" + (r + 1) + "）"); }
+		foreach(var s in skill_waza_names) for(int r = 0; r < 4; r++) { t.Add(s + rank_str[r] + "を使う"); t.Add("（戦闘中に使用）"); }
+		foreach(var s in skill_magic_names) for(int r = 0; r < 3; r++) { t.Add(s + "の力で敵を攻撃する"); t.Add("（戦闘中に使用）"); }
 		return t.ToArray();
 	}
 }

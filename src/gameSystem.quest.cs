@@ -187,9 +187,9 @@ public partial class gameSystem {
 
 	void init_tables_quest() {
 		layer_zoom = new float[] { 1f };
-		// Job j's passive skill: rank-1 id 8 + j * 3 (stored times 3).
+		// Job j's passive skill: rank-1 id j * 3, stored times 3.
 		job_passive_skill_tbl = new short[12];
-		for(int j = 0; j < 12; j++) job_passive_skill_tbl[j] = (short)((SKILL_PASSIVE_TOP + j * 3) * 3);
+		for(int j = 0; j < 12; j++) job_passive_skill_tbl[j] = (short)(j * 3 * 3);
 
 		// Quest ids 0-2 main, 3-5 sub.
 		quest_name_tbl = new[] { "旅立ち", "森の異変", "王都へ", "スライム退治", "薬草集め", "オオカミ討伐" };
