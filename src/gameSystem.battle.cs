@@ -33,7 +33,7 @@ public partial class gameSystem {
 	void bskill_master_chk(GameLib app, int slot, int mode) {
 		int chr = app.scr_hensu[269 + slot];
 		int lv = app.scr_hensu[738 + chr] + 1;
-		if (chr < 0 || chr >= lv_skill_tbl.Length) {
+		if (chr >= lv_skill_tbl.Length) {
 			return;
 		}
 		int[] tbl = lv_skill_tbl[chr];
@@ -70,7 +70,7 @@ public partial class gameSystem {
 	void magic_master_chk(GameLib app, int slot, int element) {
 		int chr = app.scr_hensu[269 + slot];
 		int rank = app.scr_hensu[896 + chr + element * 8];
-		if (element < 0 || element >= zoku_magic_tbl.Length || rank < 0 || rank >= zoku_magic_tbl[element].Length) {
+		if (rank >= zoku_magic_tbl[element].Length) {
 			return;
 		}
 		int skill = zoku_magic_tbl[element][rank];

@@ -10,7 +10,7 @@ public partial class gameSystem {
 			app.btl_ply_max = 2;
 			for (int s = 0; s < 2; s++) {
 				app.scr_hensu[269 + s] = (short)s;
-				app.btl_chr_hp[s] = app.btl_chr_hp_max[s] = 100;
+				app.btl_chr_hp[s] = app.btl_chr_hp_max[s] = app.scr_hensu[394 + s] = 100;
 				for (int i = 0; i < 4; i++) app.scr_hensu[864 + s * 4 + i] = -1;
 			}
 			if (gs.item_nam_tbl == null) gs.item_nam_tbl = Enumerable.Range(0, 481).Select(i => "道具" + i).ToArray();
@@ -55,7 +55,7 @@ public partial class gameSystem {
 			Frame(gs, app);
 			Assert.Equal(2, app.scr_hensu[738]);
 			Assert.Equal(0, app.lvup_cnt[0][0]);
-			Assert.Equal(gs.lv_base_data_get(app, 0, 0, 2), app.btl_chr_hp[0]);
+			Assert.Equal(100 + gs.lv_base_data_get(app, 0, 0, 2), app.btl_chr_hp[0]);
 			Assert.Equal(gs.chr_para_get(app, 0, 8), app.btl_chr_hp_max[0]);
 			Assert.Equal(gs.lv_base_data_get(app, 1, 0, 2), app.btl_chr_sp_max[0]);
 			Assert.Equal(new[] { 61, -1 }, app.btl_get_skill[0].Take(2));
