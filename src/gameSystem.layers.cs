@@ -234,34 +234,39 @@ public partial class gameSystem {
 			}
 			__setColor(app, 0xffffff);
 			drawString_sub(app, get_chr_name(app, chr), px + 10, py, 8);
-			int hx = mode == 1 ? px + 250 : px + 10;
+			int hx = mode == 1 ? px + 220 : px + 10;
 			int hy = mode == 1 ? py : py + 40;
 			drawString_sub(app, "ＨＰ", hx, hy, 8);
-			draw_kazu_ptn(app, hp, 1, hx + 40, hy, 0, KEY_DIR_SC_UP, 0, col);
-			draw_kazu_ptn(app, hpMax, 1, hx + 100, hy, 0, KEY_DIR_SC_UP, 0, 0xffffff);
-			int mx = mode == 1 ? px + 450 : px + 10;
+			draw_kazu_ptn(app, hp, 1, hx + 104, hy, 0, KEY_DIR_SC_UP, 0, col);
+			drawString_sub(app, "/", hx + 106, hy, 8);
+			draw_kazu_ptn(app, hpMax, 1, hx + 150, hy, 0, KEY_DIR_SC_UP, 0, 0xffffff);
+			int mx = mode == 1 ? px + 420 : px + 10;
 			int my = mode == 1 ? py : py + 76;
 			drawString_sub(app, "ＭＰ", mx, my, 8);
-			draw_kazu_ptn(app, mp, 1, mx + 40, my, 0, KEY_DIR_SC_UP, 0, app.draw_stat_str_chg_tim != 0 ? 0xffff00 : 0xffffff);
-			draw_kazu_ptn(app, mpMax, 1, mx + 100, my, 0, KEY_DIR_SC_UP, 0, 0xffffff);
+			draw_kazu_ptn(app, mp, 1, mx + 104, my, 0, KEY_DIR_SC_UP, 0, app.draw_stat_str_chg_tim != 0 ? 0xffff00 : 0xffffff);
+			drawString_sub(app, "/", mx + 106, my, 8);
+			draw_kazu_ptn(app, mpMax, 1, mx + 150, my, 0, KEY_DIR_SC_UP, 0, 0xffffff);
 		}
 	}
 
 	// The attack (weapons) or defence change if chr wore item in slot, in the member's column.
 	void soubi_para_draw(GameLib app, int chr, int item, int x, int y, int slot) {
-		int now = GetEquipIndex(app, chr, slot);
-		int diff = GetItemParam(item, item < 200 ? 0 : 1);
-		if (now >= 100) {
-			diff -= GetItemParam(now, now < 200 ? 0 : 1);
-		}
+		int diff = soubi_para_val(item) - soubi_para_val(GetEquipIndex(app, chr, slot));
 		if (diff == 0) {
 			return;
 		}
 		int col = diff > 0 ? 0x66ff66 : 0xff432e;
 		__setColor(app, col);
 		drawString_sub(app, diff > 0 ? "▲" : "▼", x + 10, y + 136, 8);
-		draw_kazu_ptn(app, Math.Abs(diff), 1, x + 40, y + 136, 0, KEY_DIR_SC_UP, 0, col);
+		draw_kazu_ptn(app, Math.Abs(diff), 1, x + 40, y + 136, 1, KEY_DIR_SC_UP, 0, col);
 		__setColor(app, 0xffffff);
+	}
+
+	// GetItemParam's value: attack for weapons (100..199), defence for armour (from 200, as far as the table goes).
+	int soubi_para_val(int id) {
+		if (id < 100) return 0;
+		if (id < 200) return GetItemParam(id, 0);
+		return id - 200 < amr_def_tbl.Length ? GetItemParam(id, 1) : 0;
 	}
 }
 public partial class gameSystem {

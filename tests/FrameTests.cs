@@ -115,12 +115,13 @@ public partial class gameSystem {
 			app.shop_sel_flg = KEY_DIR_7;
 			gs.renderer.Clear(); gs.cock_wrt(app, 4096);
 			Assert.True(gs.renderer.HasText("購入しました。"));
-			// Party panel with the equipment preview: a better weapon shows the gain.
-			app.shop_mode = 0; app.shop_sel_flg = 0; app.menu_csr = 0; app.shop_item_list[0] = 101;
+			// Party panel with the equipment preview: gain and loss against what each member wears.
+			app.shop_mode = 0; app.shop_sel_flg = 0; app.menu_csr = 0; app.shop_item_list[0] = 101; app.scr_hensu[0x0202 + 1] = 102;
 			gs.renderer.Clear(); gs.cock_wrt(app, 4096);
-			Assert.True(gs.renderer.HasText(gs.get_chr_name(app, 3)));
-			int gain = gs.GetItemParam(101, 0) - (app.scr_hensu[0x0202] >= 100 ? gs.GetItemParam(app.scr_hensu[0x0202], 0) : 0);
-			Assert.Equal(gain > 0 ? 1 : 0, gs.renderer.Texts.Count(t => t == "▲") > 0 ? 1 : 0);
+			Assert.True(gs.renderer.HasText(gs.get_chr_name(app, 3)) && gs.renderer.HasText("▲") && gs.renderer.HasText("▼"));
+			int up = gs.GetItemParam(101, 0), down = gs.GetItemParam(102, 0) - up;
+			Assert.Equal(0x66ff66, gs.renderer.Prims.First(p => p.Kind == "number" && p.Text == up.ToString() && p.X == 40).Color);
+			Assert.Equal(0xff432e, gs.renderer.Prims.First(p => p.Kind == "number" && p.Text == down.ToString() && p.X == 200).Color);
 		}
 
 		[Fact]
