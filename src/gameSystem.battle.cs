@@ -6,7 +6,8 @@ public partial class gameSystem {
 	bool cam_shake_flg;
 	int cam_shake_time, cam_shake_time2;
 
-	// Skills learnt by level, per character: pairs {shown level (stored level + 1), skill id}.
+	// Skills learnt by level, per character: pairs {shown level (stored level + 1), skill id}. Skill ids as the
+	// chara tables number them: 36-79 battle techniques in four tiers, 80-94 magic (element e, rank r: 80 + 3e + r - 1).
 	int[][] lv_skill_tbl;
 	// Magic learnt by element rank: [element][rank] = skill id, -1 = none.
 	int[][] zoku_magic_tbl;
@@ -196,7 +197,7 @@ public partial class gameSystem {
 				-8, 610, 0, 100, 80, 140, 3, 4, 2, 0 },
 		};
 
-		zoku_name_tbl = new[] { "火", "水", "風", "土", "光" };
+		zoku_name_tbl = new[] { "炎", "氷", "雷", "風", "光" };
 
 		// Items 0..480: [2] flags (2048 power-up), [3] power-up kind, [4] awakening effect (31..35).
 		item_effect_no_tbl = new int[481][];
@@ -212,7 +213,7 @@ public partial class gameSystem {
 		skill_data_tbl = new short[466][];
 		for (int i = 0; i < skill_data_tbl.Length; i++) {
 			skill_data_tbl[i] = new short[13];
-			if (i >= 60 && i < 453) {
+			if (i >= 36 && i < 95) {
 				skill_data_tbl[i][0] = (short)(4 + i % 8);
 				skill_data_tbl[i][2] = 2;
 			}
@@ -238,10 +239,10 @@ public partial class gameSystem {
 		skill_data_tbl[459][1] = 1;
 
 		lv_skill_tbl = new int[][] {
-			new[] { 3, 60, 8, 61, 15, 62, 99, 63 },
-			new[] { 4, 64, 10, 65 },
-			new[] { 5, 66, 12, 67 },
-			new[] { 6, 68, 14, 69 },
+			new[] { 3, 36, 8, 37, 15, 38, 99, 39 },
+			new[] { 4, 40, 10, 41 },
+			new[] { 5, 44, 12, 45 },
+			new[] { 6, 72, 14, 73 },
 		};
 		zoku_magic_tbl = new int[][] {
 			new[] { -1, 80, 81, 82 },

@@ -13,7 +13,6 @@ public partial class gameSystem {
 				app.btl_chr_hp[s] = app.btl_chr_hp_max[s] = app.scr_hensu[394 + s] = 100;
 				for (int i = 0; i < 4; i++) app.scr_hensu[864 + s * 4 + i] = -1;
 			}
-			if (gs.item_nam_tbl == null) gs.item_nam_tbl = Enumerable.Range(0, 481).Select(i => "道具" + i).ToArray();
 			return (gs, app);
 		}
 
@@ -45,7 +44,7 @@ public partial class gameSystem {
 		[Fact]
 		public void LevelUpSlidesInThenRaisesLevelLearnsSkillAndCapsAt98() {
 			var (gs, app) = Party();
-			app.scr_hensu[738] = 1;								// shown level 2; character 0 learns skill 60 at 3
+			app.scr_hensu[738] = 1;								// shown level 2; character 0 learns skill 36 at 3
 			app.lvup_cnt[0][0] = 1;
 			for (int k = 0; k < 8; k++) {
 				Frame(gs, app);
@@ -58,8 +57,8 @@ public partial class gameSystem {
 			Assert.Equal(100 + gs.lv_base_data_get(app, 0, 0, 2), app.btl_chr_hp[0]);
 			Assert.Equal(gs.chr_para_get(app, 0, 8), app.btl_chr_hp_max[0]);
 			Assert.Equal(gs.lv_base_data_get(app, 1, 0, 2), app.btl_chr_sp_max[0]);
-			Assert.Equal(new[] { 61, -1 }, app.btl_get_skill[0].Take(2));
-			Assert.Equal(1, gs.GetSkillLevel(app, 0, 60));
+			Assert.Equal(new[] { 37, -1 }, app.btl_get_skill[0].Take(2));
+			Assert.Equal(1, gs.GetSkillLevel(app, 0, 36));
 			Frame(gs, app);
 			Assert.True(gs.renderer.HasText("レベルアップ！"));
 
@@ -68,7 +67,7 @@ public partial class gameSystem {
 			for (int k = 0; k < 8; k++) Frame(gs, app);
 			Assert.Equal(0x400, app.btl_chr_flg[0] & 0x400);
 			Frame(gs, app);
-			Assert.True(gs.renderer.HasText(skill_name_tbl[60] + "を習得！"));
+			Assert.True(gs.renderer.HasText(skill_name_tbl[36] + "を習得！"));
 
 			// At 98 the next level is mana instead; the skill due at 99 is not granted twice.
 			app.scr_hensu[738] = 98; app.lvup_cnt[0][0] = 1; app.lvup_ani[0][0] = 0; app.result_phase = 0;
@@ -77,7 +76,7 @@ public partial class gameSystem {
 			Assert.Equal(1, app.btl_lv_up_max_flg);
 			Frame(gs, app);
 			Assert.True(gs.renderer.HasText("マナを入手！"));
-			Assert.Equal(new[] { 61, 62, 63, 64 }, app.btl_get_skill[0].Take(4));
+			Assert.Equal(new[] { 37, 38, 39, 40 }, app.btl_get_skill[0].Take(4));
 			gs.bskill_master_chk(app, 0, 0);
 			Assert.Equal(-1, app.btl_get_skill[0][4]);
 		}
@@ -85,18 +84,18 @@ public partial class gameSystem {
 		[Fact]
 		public void ElementRanksRiseOneAtATimeAndTeachMagic() {
 			var (gs, app) = Party();
-			app.scr_hensu[864 + 0] = 0; app.scr_hensu[864 + 1] = 2;		// fire and wind
+			app.scr_hensu[864 + 0] = 0; app.scr_hensu[864 + 1] = 2;		// fire and thunder
 			app.lvup_cnt[0][0] = 1; app.lvup_cnt[1][0] = 1;
 			app.result_phase = 1;
 			Frame(gs, app);
-			Assert.True(gs.renderer.HasText("火ランクＵＰ！"));
-			Assert.False(gs.renderer.HasText("風ランクＵＰ！"));
+			Assert.True(gs.renderer.HasText("炎ランクＵＰ！"));
+			Assert.False(gs.renderer.HasText("雷ランクＵＰ！"));
 			for (int k = 1; k < 9; k++) Frame(gs, app);
 			Assert.Equal(1, app.scr_hensu[896 + 0 + 0 * 8]);
 			Assert.Equal(0x80, app.btl_chr_flg[0] & 0x1380);
 			Assert.Equal(81, app.btl_get_skill[0][0]);
 			Frame(gs, app);
-			Assert.True(gs.renderer.HasText("風ランクＵＰ！"));
+			Assert.True(gs.renderer.HasText("雷ランクＵＰ！"));
 			for (int k = 1; k < 9; k++) Frame(gs, app);
 			Assert.Equal(1, app.scr_hensu[896 + 2 * 8]);
 			Assert.Equal(0x100, app.btl_chr_flg[0] & 0x1380);
