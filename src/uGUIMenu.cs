@@ -16,11 +16,13 @@ public class uGUIObject {
 }
 
 // The uGUI equipment menu. Its members are static as the game calls them: one menu is open at a time.
+// The state is per thread (the engine runs its UI on one thread), so games run side by side, as the tests
+// do, do not share it.
 public class uGUIMenu : uGUIObject {
-	public static uGUIMenu Current;	// the open menu, null when closed
-	public static List<CharaParam> CharaParam;
-	public static bool KeyMode;	// set from sys_save[0x1F] == 0 by menu_soubi_init
-	public static MenuMode Mode;
+	[System.ThreadStatic] public static uGUIMenu Current;	// the open menu, null when closed
+	[System.ThreadStatic] public static List<CharaParam> CharaParam;
+	[System.ThreadStatic] public static bool KeyMode;	// set from sys_save[0x1F] == 0 by menu_soubi_init
+	[System.ThreadStatic] public static MenuMode Mode;
 
 	public static bool IsOpen => Current != null;
 

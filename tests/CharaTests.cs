@@ -105,7 +105,6 @@ public partial class gameSystem {
 
 		[Fact]
 		public void Soubi_menu_opens_uGUI_menu_and_back_closes_it() {
-			// The only test that opens the uGUI menu (its members are static).
 			var gs = new gameSystem(); var app = new GameLib();
 			gs.gameLibWork = app;
 			app.scr_hensu[269] = 2; app.scr_hensu[270] = 0;
