@@ -196,9 +196,8 @@ public partial class gameSystem {
 	}
 
 	public string GetSkillText(int skill) {
-		// The bound is checked against the whole text table, which holds two lines per skill, so
-		// the index skill * 2 + 1 can still go past its end.
-		if(skill < 0 || skill >= skill_setumei_tbl.Length) {
+		// The text table holds two lines per skill.
+		if(skill < 0 || skill * 2 + 1 >= skill_setumei_tbl.Length) {
 			return "";
 		}
 

@@ -102,7 +102,7 @@ public partial class gameSystem {
 	void draw_ptn_sub2f(GameLib app, int ptn, int x, int y, float sx, float sy, int a7, int alpha, int a9, int a10, int a11, int a12, int a13, int a14, int a15) {
 		prim_put(new Prim { Kind = "sprite", Ptn = ptn, X = x, Y = y,
 			W = (int)(app.all_ptn[ptn * 4 + 2] * sx), H = (int)(app.all_ptn[ptn * 4 + 3] * sy),
-			Sx = sx, Sy = sy, Alpha = alpha, Color = 0xffffff });
+			Sx = sx, Sy = sy, Alpha = alpha, Color = 0xffffff, Mirror = shared_data != null && shared_data.sprite_hanten_flg != 0 });
 	}
 
 	// n dashes step px apart where a number would stand.

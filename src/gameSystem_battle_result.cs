@@ -646,12 +646,12 @@ public partial class gameSystem
 		if (cam_shake_flg)
 		{
 			int camKa;
-			// Shake alternates every two frames: phase 0 sets the offset to 5 and phase 2
+			// Shake alternates every two frames: phase 0 adds 5 to the offset and phase 2
 			// subtracts 5, so the layer jitters.
 			camKa = ((cam_shake_time / 2) & 0x3);
 			if (camKa == 0)
 			{
-				ofs_x = 5;
+				ofs_x += 5;
 			}
 			else if (camKa == 2)
 			{
@@ -663,7 +663,7 @@ public partial class gameSystem
 			int camKa2 = cam_shake_time2 & 2;
 			if (camKa2 == 0)
 			{
-				ofs_x = 1;
+				ofs_x += 1;
 			}
 			else if (camKa2 == 2)
 			{
