@@ -40,8 +40,13 @@ public partial class gameSystem {
 		data_idx_load(app, app.scr_flg, 2);
 		data_idx_load_short(app, app.kakin_hensu, 6);
 		if (app.scr_hensu[269] < 0) {
+			// A new game: four members in the first job, with its stats at level 1 and full HP/MP.
 			for (int i = 0; i < 4; i++) {
 				app.scr_hensu[269 + i] = (short)i;
+				ply_job_add(app, i, 0);
+				ply_job_chg(app, i, 0, 0);
+				sint_add2(app, app.scr_hensu, 394 + i, 1115 + i, chr_para_get(app, i, 8));
+				app.scr_hensu[410 + i] = (short)chr_para_get(app, i, 9);
 			}
 		}
 		app.player_max = 4;
