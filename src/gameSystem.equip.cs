@@ -51,7 +51,8 @@ public partial class gameSystem {
 				}
 				else {
 					id = app.scr_hensu[soubi_idx_tbl[i + 3] + chr];
-					drawString_sub(app, id < 0 ? "なし" : item_nam_tbl[id], 200, yy + i * 62 + 17, 8, 24);
+					// Below 100 (a new game's 0) is empty, as item_soubi counts it.
+					drawString_sub(app, id < 100 ? "なし" : item_nam_tbl[id], 200, yy + i * 62 + 17, 8, 24);
 				}
 				if(keys) sys_key_req(14 + i, KEY_DIR_SC_UP, yy + i * 62, 616, 58, 1, 2);
 			}
