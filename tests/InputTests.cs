@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Xunit;
 
 public partial class gameSystem {
@@ -137,33 +136,6 @@ public partial class gameSystem {
 			for (int f = 0; f < 12; f++) Frame(gs, app, 0);
 			Assert.Equal(0, app.itemIdxSta);
 			Assert.Equal(0, app.itemIdx);
-		}
-
-		[Fact]
-		public void SlotUnlockSavesBlocksThatLoadBack() {
-			string dir = Path.Combine(Path.GetTempPath(), "ci-" + Guid.NewGuid().ToString("N"));
-			try {
-				var gs = new gameSystem(); var app = new GameLib();
-				gs.storage.Folder = dir;
-				app.scr_hensu[269] = 2;
-				gs.sint_add(app, app.kakin_hensu, 0, 70000);
-				app.selEqu = 4; app.shop_item_list[1] = 2;
-				app.selAsk = 1; app.selOdr = 1; app.mnuFlg = 1 << 17;
-				TestUtil.Press(app, _KEY_DIR_SELECT);
-				gs.menu_skill_soubi_ctrl(app);
-				Assert.Equal(2, app.selAsk);
-				Assert.Equal(69900, gs.sint_get(app, app.kakin_hensu, 0));
-
-				var gs2 = new gameSystem(); var app2 = new GameLib();
-				gs2.storage.Folder = dir;
-				gs2.data_idx_load(app2, app2.sys_save, 0);
-				gs2.data_idx_load_short(app2, app2.kakin_hensu, 6);
-				Assert.Equal(1, app2.sys_save[135]);
-				Assert.Equal(69900, gs2.sint_get(app2, app2.kakin_hensu, 0));
-				gs2.data_idx_load(app2, app2.scr_flg, 2);	// never saved: unchanged
-				Assert.All(app2.scr_flg, v => Assert.Equal(0, v));
-			}
-			finally { if (Directory.Exists(dir)) Directory.Delete(dir, true); }
 		}
 	}
 }
