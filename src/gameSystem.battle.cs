@@ -48,22 +48,13 @@ public partial class gameSystem {
 
 	// Writes the level's base stats into the base cells; mode 1 also adds the max HP/MP gains to the current values.
 	void lvup_dat_set(GameLib app, int chr, int mode) {
-		int lv = app.scr_hensu[738 + chr];
 		int old_hp = sint_get2(app, app.scr_hensu, 402 + chr, 1123 + chr);
 		int old_mp = app.scr_hensu[418 + chr];
-		int hp = lv_base_data_get(app, 0, chr, lv);
-		int mp = lv_base_data_get(app, 1, chr, lv);
-
-		sint_add2(app, app.scr_hensu, 402 + chr, 1123 + chr, hp - old_hp);
-		app.scr_hensu[418 + chr] = (short)mp;
-		app.scr_hensu[474 + chr] = (short)lv_base_data_get(app, 2, chr, lv);
-		app.scr_hensu[490 + chr] = (short)lv_base_data_get(app, 3, chr, lv);
-		app.scr_hensu[498 + chr] = (short)lv_base_data_get(app, 4, chr, lv);
-		app.scr_hensu[506 + chr] = (short)lv_base_data_get(app, 5, chr, lv);
+		lv_base_set(app, chr);
 
 		if (mode == 1) {
-			sint_add2(app, app.scr_hensu, 394 + chr, 1115 + chr, hp - old_hp);
-			app.scr_hensu[410 + chr] += (short)(mp - old_mp);
+			sint_add2(app, app.scr_hensu, 394 + chr, 1115 + chr, sint_get2(app, app.scr_hensu, 402 + chr, 1123 + chr) - old_hp);
+			app.scr_hensu[410 + chr] += (short)(app.scr_hensu[418 + chr] - old_mp);
 		}
 	}
 

@@ -68,19 +68,24 @@ public partial class gameSystem {
 
 	// Changes chr's job and rewrites the base stats for it at chr's level, so the stats equal the job menu's preview.
 	void ply_job_chg(GameLib app, int chr, int job, int flag) {
-		int lv = app.scr_hensu[738 + chr];
 		app.scr_hensu[3394 + chr] = (short)job;
+		lv_base_set(app, chr);
+
+		int hp = sint_get2(app, app.scr_hensu, 394 + chr, 1115 + chr), max = chr_para_get(app, chr, 8);
+		if (hp > max) sint_add2(app, app.scr_hensu, 394 + chr, 1115 + chr, max - hp);
+		max = chr_para_get(app, chr, 9);
+		if (app.scr_hensu[410 + chr] > max) app.scr_hensu[410 + chr] = (short)max;
+	}
+
+	// Writes chr's base stats for the job held at chr's level: HP (two cells 402/1123), MP, STR, VIT, INT, SPD.
+	void lv_base_set(GameLib app, int chr) {
+		int lv = app.scr_hensu[738 + chr];
 		sint_add2(app, app.scr_hensu, 402 + chr, 1123 + chr, lv_base_data_get(app, 0, chr, lv) - sint_get2(app, app.scr_hensu, 402 + chr, 1123 + chr));
 		app.scr_hensu[418 + chr] = (short)lv_base_data_get(app, 1, chr, lv);
 		app.scr_hensu[474 + chr] = (short)lv_base_data_get(app, 2, chr, lv);
 		app.scr_hensu[490 + chr] = (short)lv_base_data_get(app, 3, chr, lv);
 		app.scr_hensu[498 + chr] = (short)lv_base_data_get(app, 4, chr, lv);
 		app.scr_hensu[506 + chr] = (short)lv_base_data_get(app, 5, chr, lv);
-
-		int hp = sint_get2(app, app.scr_hensu, 394 + chr, 1115 + chr), max = chr_para_get(app, chr, 8);
-		if (hp > max) sint_add2(app, app.scr_hensu, 394 + chr, 1115 + chr, max - hp);
-		max = chr_para_get(app, chr, 9);
-		if (app.scr_hensu[410 + chr] > max) app.scr_hensu[410 + chr] = (short)max;
 	}
 
 	void ply_job_add(GameLib app, int chr, int job) {
