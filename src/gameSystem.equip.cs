@@ -97,11 +97,10 @@ public partial class gameSystem {
 			bool unlock = (app.mnuFlg & (1 << 17)) != 0;
 			if(app.selAsk == 1) {
 				drawString_sub(app, unlock ? "このスロットを100ＡＮＰで解放しますか？" : "最強装備にしますか？", 320, 300, 9);
-				string[] ans = { "いいえ", "は　い" };
 				for(i = 0; i < 2; i++) {
 					soubi_focus(app, app.selOdr == i, out type, out sel);
 					window_draw(app, 96 + i * 240, 400, 208, 80, type, sel, 100);
-					drawString_sub(app, ans[i], 200 + i * 240, 428, 9, 24);
+					drawString_sub(app, ask_str[i], 200 + i * 240, 428, 9, 24);
 					sys_key_req(22 + i, 96 + i * 240, 400, 208, 80, 1, 2);
 				}
 			}
