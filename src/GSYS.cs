@@ -40,9 +40,10 @@ public partial class gameSystem {
 		data_idx_load(app, app.scr_flg, 2);
 		data_idx_load_short(app, app.kakin_hensu, 6);
 		if (app.scr_hensu[269] < 0) {
-			// A new game: four members in the first job, with its stats at level 1 and full HP/MP.
+			// A new game: four members in the first job, with its stats at level 1 and full HP/MP, and no equipment.
 			for (int i = 0; i < 4; i++) {
 				app.scr_hensu[269 + i] = (short)i;
+				foreach (int cell in soubi_idx_tbl) app.scr_hensu[cell + i] = -1;
 				ply_job_add(app, i, 0);
 				ply_job_chg(app, i, 0, 0);
 				sint_add2(app, app.scr_hensu, 394 + i, 1115 + i, chr_para_get(app, i, 8));
@@ -69,7 +70,8 @@ public partial class gameSystem {
 		if ((app.mnuFlg & 2) != 0 && app.sub_cock_draw_cancel_flg == 0) flg |= KEY_DIR_18;
 		if ((app.mnuFlg & 1) != 0) flg |= KEY_DIR_2;
 		if (app.scr_msg_str != null || scr_window_chk(app) != 0) flg |= SYS_KEY_BUTTON_MOVE_END | 8;
-		if (app.genFlg != 0) flg |= 268435456;
+		// The paid shop (1 << 26) shows its own ticket confirm while genFlg is set, without the gift reply.
+		if (app.genFlg != 0) flg |= (flg & 67108864) != 0 ? 0 : 268435456;
 		else if (app.use_item_wait_cnt != 0 || (app.item_use_mode != 0 && !battle)) flg |= 128;
 		if (app.item_use_mode != 0 && battle) flg |= 4;
 		if (app.btl_result_flg) flg |= 2048;

@@ -12,7 +12,7 @@ public partial class gameSystem {
 	// Magic learnt by element rank: [element][rank] = skill id, -1 = none.
 	int[][] zoku_magic_tbl;
 	// Growth board names by board number (GetBoardName).
-	string[] board_name_tbl;
+	Dictionary<int, string> board_name_tbl;
 	// Parameter change data of the acting battler: 4 records of 6 (para, a, b, msg, value, flag).
 	int[] para_chg_dat = new int[24];
 
@@ -242,6 +242,9 @@ public partial class gameSystem {
 			new[] { -1, 89, 90, 91 },
 			new[] { -1, 92, 93, 94 },
 		};
-		board_name_tbl = new[] { "剣士", "戦士", "魔法使い", "僧侶", "盗賊", "狩人" };
+		// The job boards 0-5 and the special boards of spe_job_get_board_tbl.
+		board_name_tbl = new Dictionary<int, string> {
+			[0] = "剣士", [1] = "戦士", [2] = "魔法使い", [3] = "僧侶", [4] = "盗賊", [5] = "狩人", [20] = "侍", [21] = "剣豪", [30] = "忍者",
+		};
 	}
 }

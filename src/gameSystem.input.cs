@@ -182,13 +182,14 @@ public partial class gameSystem {
 		analog_base = -1;
 	}
 	// 0 = nothing going on; 1 = a drag or slide in progress; 2 = flicked past the last page (start >=
-	// lastStart); 3 = flicked before the first.
+	// lastStart); 3 = flicked before the first. The page follows the finger only toward a neighbour
+	// page: on the first or last page the release's wrap (menu_flick_set) shows the other end.
 	int menu_flick_chk(GameLib app, int start, int lastStart) {
 		if (app.menu_pos_spd_x != 0 || flick_back) return 1;
 		if (!drag_in_area || !drag_moved) return 0;
 		int dx = touch_x - drag_sx;
 		if (drag_on) {
-			app.menu_pos_add_x = Math.Clamp(dx, -640, 640);
+			app.menu_pos_add_x = Math.Clamp(dx, start >= lastStart ? 0 : -640, start <= 0 ? 0 : 640);
 			return 1;
 		}
 		if (!drag_released) return 0;

@@ -170,7 +170,9 @@ public partial class gameSystem {
 			}
 			int n = Math.Min(s.Length, rest);
 			rest -= n;
-			_code_drawString(app, s.Substring(0, n), 0, 0xffff, 40 - screen_ofx, KEY_DIR_10 - screen_ofy + 40 + ix * app.fontHeight, 0, 0xffff, 0, 0, 0);
+			// In the window at the top, or in the text box (y 360) that cock_wrt draws with scr_tbox_msg_flg.
+			int top = app.scr_tbox_msg_flg != 0 ? 360 : KEY_DIR_10;
+			_code_drawString(app, s.Substring(0, n), 0, 0xffff, 40 - screen_ofx, top - screen_ofy + 40 + ix * app.fontHeight, 0, 0xffff, 0, 0, 0);
 		}
 	}
 

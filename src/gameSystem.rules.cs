@@ -128,19 +128,32 @@ public partial class gameSystem {
 		if (app.sys_save[143 + chr] == 0) app.shop_item_list[8 - 3] = 2;
 	}
 
-	// Puts item in chr's slot (9999 empties it); the old item goes back to the inventory and the new one leaves it.
-	// An id below 100 in a slot cell (a new game's 0) counts as empty.
+	// Puts item in chr's slot (9999 empties it: -1); the old item goes back to the inventory and the new one leaves it,
+	// and the old item's raises come off chr's stats while the new one's go on.
 	void item_soubi(GameLib app, int slot, int item, int chr, int a5, int a6) {
 		int cell = soubi_idx_tbl[slot] + chr;
 		int old = app.scr_hensu[cell];
-		if (old >= 100) app.scr_hensu[ITEM_NUM_BASE + old]++;
+		if (old >= 100) {
+			app.scr_hensu[ITEM_NUM_BASE + old]++;
+			equ_up_stat_add(app, chr, old, -1);
+		}
 		if (item == 9999) {
 			app.scr_hensu[cell] = -1;
 		}
 		else {
 			app.scr_hensu[ITEM_NUM_BASE + item]--;
 			app.scr_hensu[cell] = (short)item;
+			equ_up_stat_add(app, chr, item, 1);
 		}
+	}
+
+	// Equipment's share of each stat, by equ_up_stat_tbl's columns: 1 MP, 2 STR, 3 VIT, 4 INT, 5 SPD. Max HP
+	// (column 0) has no such cell: it goes on the bonus cells.
+	static readonly int[] equ_up_cell_tbl = { 0, 730, 936, 944, 960, 952 };
+	void equ_up_stat_add(GameLib app, int chr, int item, int sign) {
+		short[] up = equ_up_stat_tbl[item - 100];
+		stat_add_set(app, chr, 0, up[0] * sign, 1);
+		for (int k = 1; k < up.Length; k++) app.scr_hensu[equ_up_cell_tbl[k] + chr] += (short)(up[k] * sign);
 	}
 
 	// Weapon and armour (the slots with a value table): equips the strongest item held when it beats the one worn.
@@ -207,7 +220,7 @@ public partial class gameSystem {
 			(150, "樫の杖"), (151, "魔導の杖"), (175, "ナイフ"), (176, "ダガー"),
 			(200, "布の服"), (201, "革の鎧"), (202, "鎖かたびら"), (203, "プレートメイル"), (280, "布の帽子"), (281, "鉄兜"),
 			(300, "力の指輪"), (301, "守りの腕輪"), (302, "疾風のブーツ"), (303, "知恵の首飾り"), (304, "命の護符"),
-			(479, "ふくびき券") }) item_nam_tbl[id] = name;
+			(401, "エリクサー"), (402, "女神の涙"), (403, "聖水"), (479, "ふくびき券") }) item_nam_tbl[id] = name;
 		foreach (var (id, v) in new[] { (100, 5), (101, 12), (102, 25), (125, 8), (126, 16), (150, 4), (151, 10), (175, 6), (176, 11) }) wep_str_tbl[id - 100] = (short)v;
 		foreach (var (id, v) in new[] { (200, 2), (201, 6), (202, 10), (203, 18) }) amr_def_tbl[id - 200] = (short)v;
 		// Columns as stat_add_set's codes: 0 max HP, 1 max MP, 2 STR, 3 VIT, 4 INT, 5 SPD.
@@ -231,7 +244,8 @@ public partial class gameSystem {
 			(203, "鉄板の鎧", "防御力＋１８"), (280, "布の帽子", ""), (281, "鉄の兜", ""),
 			(300, "力が上がる指輪", "ＳＴＲ＋３"), (301, "体力が上がる腕輪", "ＶＩＴ＋３"), (302, "素早さが上がる靴", "ＳＰＤ＋３"),
 			(303, "知力が上がる首飾り", "ＩＮＴ＋３"), (304, "最大ＨＰが上がる護符", "ＨＰ＋２０"),
-			(479, "ふくびきを一回引ける", "") }) { t[id * 2] = a; t[id * 2 + 1] = b; }
+			(401, "ＨＰとＭＰを全回復する", "（ＬＰＰで買える品）"), (402, "戦闘不能から全回復で復活させる", "（ＬＰＰで買える品）"),
+			(403, "しばらく弱い敵が出なくなる", "（ＬＰＰで買える品）"), (479, "ふくびきを一回引ける", "") }) { t[id * 2] = a; t[id * 2 + 1] = b; }
 		return t;
 	}
 }

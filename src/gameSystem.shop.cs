@@ -41,9 +41,12 @@ public partial class gameSystem {
 		ply_stat_one_draw_sub(app, 0, KEY_DIR_26, 7);
 	}
 
-	// The review entry: asks the web view to open the store's review page once; draws nothing.
+	// The review entry: asks the web view to open the store's review page once a visit (a visit goes on while
+	// each frame draws it); draws nothing.
+	int web_view_tim = -2;
 	void web_view_ctrl_draw(GameLib app) {
-		if (!web_view.IsOpen) web_view.Open(review_page);
+		if (app.sysTim - web_view_tim > 1) web_view.Open(review_page);
+		web_view_tim = app.sysTim;
 	}
 }
 public partial class gameSystem {

@@ -13,9 +13,13 @@ public partial class gameSystem {
 		menu_sel_ans_str_tbl[3] = chr_name_tbl;
 		menu_sel_str_tbl[11] = new[] { "全員に使いますか？" };
 		menu_sel_str_tbl[KEY_DIR_SC_UP] = new[] { "まとめて使いますか？" };
-		menu_sel_str_tbl[KEY_DIR_4] = new[] { "購入しますか？" };
-		menu_sel_str_tbl[KEY_DIR_5] = new[] { "売却しますか？" };
-		menu_sel_str_tbl[KEY_DIR_6] = new[] { "交換しますか？" };
+		// Null rows keep room for the lines their callers draw themselves: the goods shop's count and total,
+		// the paid shop's question and cost (40), and its draw confirm (46, 47).
+		menu_sel_str_tbl[KEY_DIR_4] = new[] { "購入しますか？", null, null };
+		menu_sel_str_tbl[KEY_DIR_5] = new[] { "売却しますか？", null, null };
+		menu_sel_str_tbl[KEY_DIR_6] = new[] { "交換しますか？", null, null };
+		menu_sel_str_tbl[KEY_DIR_26] = new string[2];
+		menu_sel_str_tbl[KEY_DIR_ASTER] = menu_sel_str_tbl[KEY_DIR_SHARP] = new string[3];
 		menu_sel_str_tbl[KEY_DIR_24] = new[] { "誰に使いますか？" };
 		menu_sel_ans_str_tbl[KEY_DIR_24] = chr_name_tbl;
 		menu_sel_ans_str_tbl[KEY_DIR_ASTER] = new[] { "挑戦する", "やめる" };

@@ -234,6 +234,7 @@ public partial class gameSystem {
 			else if(app.selSys == 0) {
 				if ((app.joyCnt & 1225L) == 0 && (app.joyTrg & 245760L) != 0) {
 					app.selUse = get_sc_key_idx(app.joyTrg & 245760L);
+					sel_ctrl_sub_init(app, 2, app.selUse, app.player_max, 2, 1);
 					chk = 1;
 				}
 				if (((app.joyTrg & gameSystem._KEY_DIR_SELECT) != 0) || chk != 0) {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 public class WebView {
 	public readonly List<string> Opened = new List<string>();
-	public bool IsOpen => Opened.Count > 0;
 
 	public void Open(string page) { Opened.Add(page); }
 }

@@ -90,12 +90,18 @@ public partial class gameSystem {
 			// Menu slots 0-3 are the weapon, armour, accessory and head cells, for lists and equipping alike.
 			Assert.Equal(new short[] { 9999, 101, 102 }, gs.GetItemList(app, 0, 0));
 			Assert.Equal(new short[] { 9999, 300 }, gs.GetItemList(app, 0, 2));
+			int[] stats = gs.GetParam(app, 0);
 			gs.SetEquip(app, 0, 2, 300);
 			Assert.Equal(300, gs.GetEquipIndex(app, 0, 2));
+			Assert.Equal(stats[7] + 3, gs.GetParam(app, 0)[7]);		// 力の指輪: STR + 3
 			gs.SetEquip(app, 0, 0, 101);
 			Assert.Equal(new[] { "アイアンソード", "装備なし", "力の指輪", "装備なし" }, gs.GetEquipName(app, 0));
+			h[ITEM_NUM_BASE + 304] = 1;
+			gs.SetEquip(app, 0, 2, 304);				// the ring's raise comes off, the charm's max HP + 20 goes on
+			Assert.Equal((stats[7], stats[2] + 20), (gs.GetParam(app, 0)[7], gs.GetParam(app, 0)[2]));
 			gs.SetEquip(app, 0, 2, 9999);
 			Assert.Equal(-1, gs.GetEquipIndex(app, 0, 2));
+			Assert.Equal(stats[2], gs.GetParam(app, 0)[2]);
 
 			gs.SaikyouSoubi(app, (short)0);
 			Assert.Equal(new[] { 102, 203 }, new[] { gs.GetEquipIndex(app, 0, 0), gs.GetEquipIndex(app, 0, 1) });

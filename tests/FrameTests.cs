@@ -84,6 +84,7 @@ public partial class gameSystem {
 			Assert.True(gs.renderer.HasText("誰に使いますか？") && gs.renderer.HasText(gs.item_nam_tbl[3]));
 			Assert.NotNull(Num(gs, "7")); Assert.NotNull(Num(gs, "11"));
 			Assert.True(gs.renderer.HasText("所持マナ数"));
+			TestUtil.Readable(gs, "ＳＴＲ", "所持マナ数");
 		}
 
 		[Fact]
@@ -104,10 +105,11 @@ public partial class gameSystem {
 			app.shop_mode = 4; app.shop_sel_flg = 11;
 			gs.renderer.Clear(); gs.cock_wrt(app, 4096);
 			Assert.True(gs.renderer.HasText("交換しますか？") && gs.renderer.HasText("合計枚数"));
+			TestUtil.Readable(gs, "合計枚数");
 			// Paid goods in bundles of 5: no points asks for one bundle; enough points for a count.
 			app.shop_mode = 8; app.menu_csr = 1; app.shop_item_list[1] = 402; app.shop_price_list[1] = 300; app.shop_sel_flg = 1;
 			gs.renderer.Clear(); gs.cock_wrt(app, 4096);
-			Assert.True(gs.renderer.HasText("5個購入しますか？"));
+			Assert.True(gs.renderer.HasText("5個購入しますか？") && gs.renderer.HasText(gs.item_nam_tbl[402]) && gs.item_nam_tbl[402] != "");
 			gs.sint_add(app, app.kakin_hensu, 0, 1000);
 			gs.renderer.Clear(); gs.cock_wrt(app, 4096);
 			Assert.True(gs.renderer.HasText("いくつ購入しますか？"));
@@ -141,6 +143,11 @@ public partial class gameSystem {
 			Assert.False(gs.renderer.HasText("元気"));
 			Assert.True(app.draw_name_flg && gs.renderer.HasText(gs.get_chr_name(app, 1)));
 			Assert.Contains(gs.renderer.Prims, p => p.Kind == "window" && p.W == 640 && p.Y == KEY_DIR_10);
+			// In the text box mode the message lies inside the box.
+			app.scr_tbox_msg_flg = 1;
+			gs.renderer.Clear(); gs.cock_wrt(app, 1024 | 8);
+			Assert.InRange(gs.renderer.Prims.First(p => p.Text == "こんにちは").Y, 360, 602 - 30);
+			app.scr_tbox_msg_flg = 0;
 			// Hidden window: 8 is still reported. any_str lines.
 			app.msg_window_hide_flg = true; app.any_str[0] = "お知らせ";
 			gs.renderer.Clear();

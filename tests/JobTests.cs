@@ -75,6 +75,22 @@ public partial class gameSystem {
 			Assert.Equal(0, app.mnuFlg);
 		}
 
+		// The member touched stays chosen after back.
+		[Fact]
+		public void TouchedMemberStaysChosenAfterBack() {
+			var (gs, app) = NewGame();
+			gs.menu_job_init(app);
+			TestUtil.Press(app, 1L << 15);			// touch ミア
+			gs.menu_exec(app, 0);
+			TestUtil.Press(app, _KEY_DIR_SOFT1);
+			gs.menu_exec(app, 0);
+			TestUtil.Press(app, 0);
+			gs.menu_exec(app, 0);
+			TestUtil.Press(app, _KEY_DIR_SELECT);
+			gs.menu_exec(app, 0);
+			Assert.Equal("ミアの転職", app.menu_title);
+		}
+
 		[Fact]
 		public void JobRules() {
 			var (gs, app) = NewGame();

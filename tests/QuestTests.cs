@@ -75,6 +75,27 @@ public partial class gameSystem {
 			Assert.Equal(0, gs.get_quest_type(app, 1));
 		}
 
+		// The title keeps its colour after a frame that ends on a highlight. A right drag on the first page moves
+		// no page in (none lies before it); its release wraps to the last.
+		[Fact]
+		public void Title_colour_and_a_right_drag_on_the_first_page() {
+			var (gs, app) = NewGame();
+			app.scr_flg[400] = app.scr_flg[401] = app.scr_flg[402] = 1;
+			app.sys_save[KEY_DIR_17] = 1;
+			gs.menu_memo_init(app);
+			Tap(gs, app, 64);				// サブ, drawn last, in yellow
+			Assert.Equal(0xffffff, gs.renderer.Prims.Find(p => p.Text == "クエスト").Color);
+			Tap(gs, app, 128);
+			Tap(gs, app, _KEY_DIR_SELECT);
+			Tap(gs, app, 128); Tap(gs, app, 128);
+			Assert.Equal(0, app.itemIdxSta);
+			Frame(gs, app, 0, true, 250, 500); Frame(gs, app, 0, true, 400, 500);
+			Assert.Equal(0, app.menu_pos_add_x);
+			Assert.True(gs.renderer.HasText("レイは村を出て"));
+			Tap(gs, app, 0);
+			Assert.Equal((2, 2), (app.itemIdxSta, app.itemIdx));
+		}
+
 		[Fact]
 		public void Records_show_pages_of_eleven_and_the_treasure_count() {
 			var (gs, app) = NewGame();

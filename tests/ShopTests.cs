@@ -8,8 +8,6 @@ public partial class gameSystem {
 		static (gameSystem gs, GameLib app) Draw(Action<gameSystem, GameLib> set) {
 			var gs = new gameSystem();
 			var app = new GameLib();
-			gs.item_nam_tbl = new[] { "なし", "どうのつるぎ", "てつのよろい", "ぎんのたて", "かぜのゆびわ" };
-			gs.spe_job_get_board_tbl = new[] { new[] { 0, 5 } };
 			app.sys_save[KEY_DIR_ASTER] = 1;
 			app.selMax = 5;
 			app.selSys = 1;
@@ -53,10 +51,12 @@ public partial class gameSystem {
 				var (gs, app) = Draw(set);
 				foreach (var t in texts) Assert.True(gs.renderer.HasText(t), name + ": " + t);
 			}
-			// The web view is handed to its stand-in, once, and draws nothing of its own.
+			// The web view is handed to its stand-in once a visit (frames in a row), and draws nothing of its own.
 			var (w, wa) = Draw((g, a) => { a.selGrp = 4; });
-			w.kakin_menu_draw(wa, 0);
+			wa.sysTim++; w.kakin_menu_draw(wa, 0);
 			Assert.Equal(new[] { "store:review" }, w.web_view.Opened);
+			wa.sysTim += 2; w.kakin_menu_draw(wa, 0);
+			Assert.Equal(2, w.web_view.Opened.Count);
 			// From the title the whole screen moves up 180 and the offset is left for the caller.
 			var (t0, _) = Draw((g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.kakin_shop_flg = 0; a.kakin_gatya_flg = 0; });
 			var (t1, ta) = Draw((g, a) => { a.sys_save[KEY_DIR_ASTER] = 0; a.selSys = 0; a.title_jump = 1; a.kakin_gatya_flg = 0; });
@@ -116,13 +116,30 @@ public partial class gameSystem {
 			};
 			var (gs, app) = Draw(list);
 			Assert.True(gs.renderer.HasText("スーパーレアの出現確率【" + gs.get_str_small_num(app, gs.gatya_rare_tbl[0][0][1], 1) + "％】"));
-			Assert.True(gs.renderer.HasText("てつのよろい") && gs.renderer.HasText("ぎんのたて"));
-			Assert.False(gs.renderer.HasText("どうのつるぎ"));
-			(gs, app) = Draw((g, a) => { list(g, a); a.selEqu = 1; a.have_item_list[7] = 4096 | 2; a.have_item_list[14] = 4096 | 5; });
+			Assert.True(gs.renderer.HasText("上薬草") && gs.renderer.HasText("魔法の水"));
+			Assert.Null(Text(gs, "薬草"));
+			(gs, app) = Draw((g, a) => { list(g, a); a.selEqu = 1; a.have_item_list[7] = 4096 | 2; a.have_item_list[14] = 4096 | 20; });
 			Assert.True(gs.renderer.HasText("スーパーレアの出現確率【" + gs.get_str_small_num(app, gs.gatya_rare_tbl[3][0][1], 1) + "％】"));
 			var boards = gs.renderer.Prims.Where(p => p.Kind == "text" && p.Text.EndsWith("の成長盤")).ToList();
 			Assert.Equal(new[] { 0xffffff, 0xff0000 }, boards.Select(p => p.Color & 0xffffff));
 			Assert.True(gs.renderer.HasText("赤文字の成長盤は3枚手に入ります。"));
+		}
+
+		// The lines the shop draws under a question's top lie above its buttons; the ticket confirm shows without
+		// the gift reply that genFlg asks for elsewhere.
+		[Fact]
+		public void DialogLinesLieAboveTheButtons() {
+			var (gs, app) = Draw((g, a) => { a.selItm = 10; a.genCnt = 2; });
+			TestUtil.Readable(gs, "続けて、挑戦しますか？", "100LPP消費");
+			(gs, app) = Draw((g, a) => { a.selItm = 9; });
+			TestUtil.Readable(gs, "100LPPを消費して", "（挑戦するを選択すると");
+			(gs, app) = Draw((g, a) => { a.selItm = 9; g.sint_add(a, a.kakin_hensu, 2, 1); });
+			TestUtil.Readable(gs, "プレミアムチケットを消費して", "（挑戦するを選択すると");
+			(gs, app) = Draw((g, a) => { a.selItm = 1; a.genFlg = 1; a.kakin_gatya_flg = 1; a.layer_open = 1 << 26; });
+			TestUtil.Readable(gs, "ふくびきチケットを消費して", "（挑戦するを選択すると");
+			Assert.Equal(0, gs.gsys_frame_flg(app) & 268435456);
+			app.layer_open = 0;
+			Assert.NotEqual(0, gs.gsys_frame_flg(app) & 268435456);
 		}
 
 		// With the first-time event on, each help text ends above the event note drawn under it.

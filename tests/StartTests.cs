@@ -15,6 +15,8 @@ public partial class gameSystem {
 			var g1 = new GSYS { SaveFolder = dir };
 			g1.Start();
 			var a1 = g1.app;
+			// A new game's slots are empty.
+			Assert.Equal((-1, "装備なし"), (g1.gs.GetEquipIndex(a1, 0, 0), g1.gs.GetEquipName(a1, 3)[3]));
 			a1.sys_save[5] = 3; a1.scr_hensu[300] = 77; a1.scr_flg[7] = 2; a1.kakin_hensu[0] = 9;
 			g1.gs.data_idx_save(a1, a1.sys_save, 0, 0, a1.sys_save.Length);
 			g1.gs.data_idx_save_short(a1, a1.scr_hensu, 1, 0, a1.scr_hensu.Length);
