@@ -7,7 +7,7 @@ public partial class gameSystem {
 	// Labels of the equip slots selEqu 3..8.
 	static readonly string[] soubi_slot_str_tbl = { "スロット１", "スロット２", "スロット３", "スロット４", "スロット５", "スロット６" };
 
-	// Highlight of a focused row, only while keys drive the menu (sys_save[31]).
+	// Highlight of a focused row or button, only while keys drive the menu (sys_save[31]); the main menu's grid too.
 	bool soubi_focus(GameLib app, bool on, out int type, out int sel) {
 		type = 16;
 		sel = 2;

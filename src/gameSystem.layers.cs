@@ -69,14 +69,7 @@ public partial class gameSystem {
 		for (int i = 0; i < 12; i++) {
 			int x = 24 + i % 3 * 200;
 			int y = 304 + i / 3 * 124;
-			int type = KEY_DIR_2;
-			int sel = 2;
-			__setColor(app, 0xffffff);
-			if (i == app.selMnu && app.sys_save[KEY_DIR_17] != 0) {
-				type |= 0x4000;
-				sel = 3;
-				__setColor(app, 0xffff00);
-			}
+			soubi_focus(app, i == app.selMnu, out int type, out int sel);
 			window_draw(app, x, y, 192, 108, type, sel, 100);
 			if (menu_main_str[i] != "") {
 				drawString_sub(app, menu_main_str[i], x + 96, y + 42, 9);
