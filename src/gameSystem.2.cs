@@ -534,7 +534,7 @@ public partial class gameSystem
                                                 this.__setColor(gameLib, 16711680);
                                                 redBoard = 1;
                                             }
-                                            this.drawString_sub(gameLib, this.GetBoardName(gameLib.have_item_list[itemPos * 7 + itemNo * 7] & 4095, 1) + "の成長盤", pageX + KEY_DIR_SC_UP + 88 - KEY_DIR_8 + lineNo % 2 * 242, pageY + baseY + 170 + lineNo / 2 * KEY_DIR_16, 8);
+                                            this.drawString_sub(gameLib, this.GetBoardName(gameLib.have_item_list[itemPos * 7 + itemNo * 7] & 4095, 1) + "の成長盤", pageX + KEY_DIR_SC_UP + 88 - KEY_DIR_8 + lineNo % 2 * 242, pageY + baseY + 170 - KEY_DIR_16 + lineNo / 2 * KEY_DIR_16, 8);
                                         }
                                         else
                                         {
@@ -1061,8 +1061,8 @@ public partial class gameSystem
                 this.drawStringCenter("ゲーム開発の発展に役立てられます！", 320, 292 + titleOfsY);
                 if (gameLib.title_jump == 0)
                 {
-                    this.drawStringCenter("｢レビューを書く｣を選択すると､セーブ画面に移行し､", 320, 234);
-                    this.drawStringCenter("セーブ完了後に通信を行います。", 320, 258);
+                    this.drawStringCenter("｢レビューを書く｣を選択すると､セーブ画面に移行し､", 320, 322);
+                    this.drawStringCenter("セーブ完了後に通信を行います。", 320, 346);
                 }
                 // Button labels use the larger font, and the normal size is restored after the
                 // loop so later draws are not affected.

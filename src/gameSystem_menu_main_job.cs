@@ -612,12 +612,14 @@ public partial class gameSystem {
 							snd_req_sub(app, KEY_DIR_8, 1);
 							// A model set up at init is released through g3d_del_req, and any
 							// other model through soubi_chr_img_del. Using the wrong one would
-							// leave a model loaded.
+							// leave a model loaded. Once released, the character's model is built
+							// anew through soubi_chr_img_get on the way back.
 							if((app.btl_model_load_flg & (1 << app.scr_hensu[269 + tef])) == 0){
 								soubi_chr_img_del(app, app.scr_hensu[269 + tef]);
 							}
 							else {
 								g3d_del_req(GSYS.cobj_data_obj[app.scr_hensu[269 + tef]]);
+								app.btl_model_load_flg &= ~(1 << app.scr_hensu[269 + tef]);
 							}
 							skill_soubi_chk(app, app.scr_hensu[269 + app.show_chr]);
 							// genCnt delays the new model build by five frames after a character

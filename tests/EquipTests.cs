@@ -86,6 +86,19 @@ public partial class gameSystem {
 			Directory.Delete(dir, true);
 		}
 
+		// A model set up at init is released on a switch away, and built anew on the way back.
+		[Fact]
+		public void Switching_back_rebuilds_a_model_set_up_at_init() {
+			var (gs, app) = Party();
+			gs.menu_skill_soubi_init(app);
+			app.btl_model_load_flg = 1;
+			app.selOptSta = 0;
+			Frame(gs, app, 64);
+			Frame(gs, app, 128);
+			for (int i = 0; i < 5; i++) Frame(gs, app, 0);
+			Assert.StartsWith("img_get 0 ", gs.models.Requests[^1]);
+		}
+
 		// Back closes the unlock dialog, then the item list, then leaves, releasing the shown character's model the
 		// way it was built (set up at init: g3d_del_req; else the preview's soubi_chr_img_del).
 		[Theory]

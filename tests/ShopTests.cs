@@ -125,8 +125,8 @@ public partial class gameSystem {
 			Assert.True(gs.renderer.HasText("赤文字の成長盤は3枚手に入ります。"));
 		}
 
-		// The lines the shop draws under a question's top lie above its buttons; the ticket confirm shows without
-		// the gift reply that genFlg asks for elsewhere.
+		// The lines the shop draws under a question's top lie above its buttons, and the review's save notice below
+		// its invitation; the ticket confirm shows without the gift reply that genFlg asks for elsewhere.
 		[Fact]
 		public void DialogLinesLieAboveTheButtons() {
 			var (gs, app) = Draw((g, a) => { a.selItm = 10; a.genCnt = 2; });
@@ -135,6 +135,9 @@ public partial class gameSystem {
 			TestUtil.Readable(gs, "100LPPを消費して", "（挑戦するを選択すると");
 			(gs, app) = Draw((g, a) => { a.selItm = 9; g.sint_add(a, a.kakin_hensu, 2, 1); });
 			TestUtil.Readable(gs, "プレミアムチケットを消費して", "（挑戦するを選択すると");
+			(gs, app) = Draw((g, a) => { a.selGrp = 5; });
+			Assert.True(Text(gs, "ゲーム開発の発展に役立てられます！").Y + KEY_DIR_16 <= gs.renderer.Prims.First(p => p.Kind == "text" && p.Text.StartsWith("｢レビューを書く｣")).Y);
+			TestUtil.Readable(gs, "｢レビューを書く｣", "セーブ完了後");
 			(gs, app) = Draw((g, a) => { a.selItm = 1; a.genFlg = 1; a.kakin_gatya_flg = 1; a.layer_open = 1 << 26; });
 			TestUtil.Readable(gs, "ふくびきチケットを消費して", "（挑戦するを選択すると");
 			Assert.Equal(0, gs.gsys_frame_flg(app) & 268435456);
