@@ -15,7 +15,7 @@ public partial class gameSystem {
 	public const long _KEY_DIR_9 = 1L << KEY_DIR_9, _KEY_DIR_15 = 1L << 29, _KEY_DIR_ANA_ALL3 = 1L << KEY_DIR_ANA_ALL3;
 
 	public partial class GameLib {
-		// Stage 1: menus, job, equipment, quests and records.
+		// Menus, job, equipment, quests and records.
 		public bool battle_flg;
 		public int btl_model_del_flg, btl_model_load_flg, btl_ply_max, cptDrw, dialogFlg;
 		public int equ_wep, equ_amr, equ_ace, equ_hed, genCnt;
@@ -36,7 +36,7 @@ public partial class gameSystem {
 		public int show_chr_sel, show_equ_sel, skill_equ_flg, sub_cock_draw_cancel_flg, sysTim;
 		public sbyte[] sys_save = new sbyte[256];
 
-		// Stage 2: battle result, battle background and the paid-point shop.
+		// Battle result, battle background and the paid-point shop.
 		public int[] all_idx = new int[1024], all_ptn = new int[4096];
 		public int battle_efe_idx = -1;
 		public int[] btbg_act_koma = new int[16];
@@ -59,7 +59,7 @@ public partial class gameSystem {
 		public int menu_ret_posy_ofs, not_flip_cnt, result_phase, selBtl, selCurSubPos, selItm, selMax, selPos;
 		public int sys_menu_pha, title_jump, tougijyou_next_flg;
 
-		// Stage 3: the frame's layers.
+		// The frame's layers.
 		public string[] any_str = new string[4];
 		public bool btl_end_flg, btl_result_flg, draw_name_flg, mov_next_flg;
 		public int btl_jump;

@@ -136,7 +136,7 @@ private int cock_wrt(GameLib app, int flg) {
 		   __setColor(app, 0xFF432E);
 		   setShadowColor(app, 0);
 		   if(app.item_use_mode == 1 || app.item_use_mode == 2) {
-		   	   str1 = string.Format("{0}を使い切りました｡", item_nam_tbl[(int)app.use_item_num]);
+		   	   str1 = string.Format("{0}を使い切りました｡", item_nam_tbl[app.use_item_num]);
 			   drawString_sub(app, str1, 320, 382, 9);
 		   } else {
 			   drawString_sub(app, "ＭＰが足りなくなりました。", 320, 382, 9);
@@ -155,7 +155,7 @@ private int cock_wrt(GameLib app, int flg) {
 				if(app.max_use_flg == 2) {
 					sele = -1;
 				}
-				if(app.item_use_mode==2 && (item_dat_tbl[(int)app.use_item_num][2]==KEY_DIR_ASTER || item_dat_tbl[(int)app.use_item_num][2]==85)) {
+				if(app.item_use_mode==2 && (item_dat_tbl[app.use_item_num][2]==KEY_DIR_ASTER || item_dat_tbl[app.use_item_num][2]==85)) {
 					sel_window_draw(app, 0, SYS_KEY_BUTTON_ON, menu_sel_str_tbl[KEY_DIR_SC_UP],menu_sel_ans_str_tbl[KEY_DIR_SC_UP], 2, (sele+1)&1, KEY_DIR_1,1,0);
 				} else {
 					sel_window_draw(app, 0, SYS_KEY_BUTTON_ON, menu_sel_str_tbl[11],menu_sel_ans_str_tbl[11], 2, (sele+1)&1, KEY_DIR_1,1,0);
@@ -217,13 +217,13 @@ private int cock_wrt(GameLib app, int flg) {
 			drawString_sub(app, "誰に使いますか？", 320, 250, 9);
 			window_draw(app, KEY_DIR_SC_UP, px, 616, 518, 1, 0, 100);
 			if(app.item_use_mode == 1) {
-				drawString_sub(app, item_nam_tbl[(int)app.have_item_list[app.itemIdx]], KEY_DIR_16, px+KEY_DIR_2, 8);
+				drawString_sub(app, item_nam_tbl[app.have_item_list[app.itemIdx]], KEY_DIR_16, px+KEY_DIR_2, 8);
 				for(int ix=0; ix<2;ix++) {
 					// Descriptions are stored two lines per item, at item*2 and item*2+1.
 					drawString_sub(app, get_quest_setumei_chg(app, item_setumei_tbl[(app.have_item_list[app.itemIdx]<<1)+ix]), KEY_DIR_16, px+KEY_DIR_2+KEY_DIR_22 + ix*KEY_DIR_22 , 8);
 				}
 			} else {
-				drawString_sub(app, skill_name_tbl[(int)app.have_item_list[app.itemIdx]], KEY_DIR_16, px+KEY_DIR_2, 8);
+				drawString_sub(app, skill_name_tbl[app.have_item_list[app.itemIdx]], KEY_DIR_16, px+KEY_DIR_2, 8);
 				for(int ix=0; ix<2;ix++) {
 					drawString_sub(app, skl_setumei_chk(app, mypNum, skill_setumei_tbl[app.have_item_list[app.itemIdx]*2+ix], app.have_item_list[app.itemIdx]), KEY_DIR_16, px+KEY_DIR_2+KEY_DIR_22 + ix*KEY_DIR_22 , 8);
 				}
@@ -371,7 +371,7 @@ private int cock_wrt(GameLib app, int flg) {
  		    if(app.shop_item_list[app.menu_csr] < 481) {
 				drawString_sub(app, "所持限界数を超えるため購入する事が出来ません。", 320, py+KEY_DIR_2, 9);
 				// The resell hint appears only for items with a non-negative price.
-				if(item_price_tbl[(int)app.shop_item_list[app.menu_csr]] >= 0) {
+				if(item_price_tbl[app.shop_item_list[app.menu_csr]] >= 0) {
 			   	drawString_sub(app, "再度購入するには一定個数を売却", 320, py+KEY_DIR_2 + KEY_DIR_22, 9);
 			   	drawString_sub(app, "または消費する必要があります。", 320, py+KEY_DIR_2 + 72, 9);
 			   }
@@ -380,7 +380,7 @@ private int cock_wrt(GameLib app, int flg) {
 		setFont(0, KEY_DIR_18);
 		__setColor(app, 0xFFFFFF);
 			if(app.shop_item_list[app.menu_csr] < 481 && app.menu_pos_spd_x == 0) {
-			   drawString_sub(app, item_nam_tbl[(int)app.shop_item_list[app.menu_csr]], KEY_DIR_16, py+KEY_DIR_2, 8);
+			   drawString_sub(app, item_nam_tbl[app.shop_item_list[app.menu_csr]], KEY_DIR_16, py+KEY_DIR_2, 8);
 			   for(int ix=0; ix<2;ix++) {
 				drawString_sub(app, get_quest_setumei_chg(app, item_setumei_tbl[(app.shop_item_list[app.menu_csr]<<1)+ix]), KEY_DIR_16, py+KEY_DIR_2+KEY_DIR_22 + ix*KEY_DIR_22 , 8);
 			   }
@@ -481,19 +481,19 @@ private int cock_wrt(GameLib app, int flg) {
 				if(app.shop_mode == 8) {
 					menu_cstr = string.Format("いくつ購入しますか？");
 				} else {
-					menu_cstr = string.Format("いくつ{0}しますか？", menu_hd_str[(int)app.shop_mode]);
+					menu_cstr = string.Format("いくつ{0}しますか？", menu_hd_str[app.shop_mode]);
 				}
 			} else if(akind == 1) {
 				if(app.shop_mode == 8) {
 					menu_cstr = string.Format("1つ購入しますか？");
 				} else {
-					menu_cstr = string.Format("1つ{0}しますか？", menu_hd_str[(int)app.shop_mode]);
+					menu_cstr = string.Format("1つ{0}しますか？", menu_hd_str[app.shop_mode]);
 				}
 			} else {
 				if(app.shop_mode == 8) {
 					menu_cstr = string.Format("{0}個購入しますか？", get_str_small_num(app, akind, 1));
 				} else {
-					menu_cstr = string.Format("1つ{0}しますか？", menu_hd_str[(int)app.shop_mode]);
+					menu_cstr = string.Format("1つ{0}しますか？", menu_hd_str[app.shop_mode]);
 				}
 			}
 			drawString_sub(app, menu_cstr, 320, 272+tyy, 9);
@@ -520,7 +520,7 @@ private int cock_wrt(GameLib app, int flg) {
 				} else if(app.shop_mode == 8) {
 					menu_cstr = "購　入";
 				} else {
-					menu_cstr = string.Format("{0}", menu_hd_str[(int)app.shop_mode]);
+					menu_cstr = string.Format("{0}", menu_hd_str[app.shop_mode]);
 				}
 				drawString_sub(app, menu_cstr, 319, 402+tyy+8+(1-ix)*80, 9);
 				setFont(0, oldsty);
@@ -648,7 +648,7 @@ private int cock_wrt(GameLib app, int flg) {
    		ply_stat_one_draw_sub(app, cky, KEY_DIR_26, 7);
 		// Equipment preview applies only to IDs below 400 whose type flags match 0x10F. The ID
 		// band picks the slot: 200..279 is 1, 280..299 is 2, and 300..399 is 3.
-		if(app.mnuMax > 0 && app.shop_item_list[app.menu_csr] < 400 && app.menu_pos_spd_x == 0 && (item_dat_tbl[(int)app.shop_item_list[app.menu_csr]][0] & 0x10F) != 0) {
+		if(app.mnuMax > 0 && app.shop_item_list[app.menu_csr] < 400 && app.menu_pos_spd_x == 0 && (item_dat_tbl[app.shop_item_list[app.menu_csr]][0] & 0x10F) != 0) {
 			for(int ix = 0; ix < app.player_max; ix++) {
 				int sel = 0;
 				if(app.shop_item_list[app.menu_csr] >= 300) {

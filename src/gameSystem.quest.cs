@@ -108,9 +108,9 @@ public partial class gameSystem {
 		if(app.selUse > 1) {
 			drag_area_set(0, -screen_ofx, -screen_ofy, screen_width, screen_height, 0, 0, 0, 0, 0, 0, 0, 0);
 			draw_ptn_sub2(app, 244, 20 - app.sysTim / 4 % 4, ofy + 292, 100, 100, 0, 70, 100, 0, 0, 0, 0, 0, 0);
-			sys_key_req(12, 20, ofy + 292 + 2, 50, 60, 1, 2);
+			sys_key_req(KEY_DIR_SC_UP, 20, ofy + 292 + 2, 50, 60, 1, 2);
 			draw_ptn_sub2(app, 245, 20 + 532 + app.sysTim / 4 % 4, ofy + 292, 100, 100, 0, 70, 100, 0, 0, 0, 0, 0, 0);
-			sys_key_req(13, 20 + 527, ofy + 292 + 2, 50, 60, 1, 2);
+			sys_key_req(KEY_DIR_SC_DN, 20 + 527, ofy + 292 + 2, 50, 60, 1, 2);
 		}
 	}
 

@@ -44,7 +44,7 @@ public partial class gameSystem
 			for (i2 = 0; i2 < 5; i2++)
 			{
 				draw_ptn_sub2f(app, 310, 18, 292 + i2 * 94,
-				604f / (float)get_ptn_width(app, 310),
+				604f / get_ptn_width(app, 310),
 				1.00f,				/* 拡大率 */
 				0, 100, 100, 0, 0, 0/* 色 */,
 				0, 0, 0

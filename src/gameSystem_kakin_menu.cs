@@ -204,7 +204,7 @@ public partial class gameSystem
                     }
                     // Touch areas with ids 14 + i are registered only when no dialog and no
                     // ad-purchase check are active. In any other state the id passed is 0.
-                    this.draw_win_cur_area(gameLib, KEY_DIR_24, itemY, 562, KEY_DIR_ANA_ALL3, winFlg, curType, alpha, (long)((((gameLib.dialogFlg | gameLib.koukoku_buy_chk) == 0) ? (14 + i) : 0)));
+                    this.draw_win_cur_area(gameLib, KEY_DIR_24, itemY, 562, KEY_DIR_ANA_ALL3, winFlg, curType, alpha, (((gameLib.dialogFlg | gameLib.koukoku_buy_chk) == 0) ? (14 + i) : 0));
                     this.drawString_sub(gameLib, menuStr[i], 320, itemY + 14, 9);
                     string str = menuStr[i];
                     if (iconPtnTbl[i * 2] != -1)
@@ -285,7 +285,7 @@ public partial class gameSystem
                             winFlg |= 16384;
                             curType = 3;
                         }
-                        this.draw_win_cur_area(gameLib, 138, 270 + i * 90, 684, 80, winFlg, curType, 100, (long)(14 + i));
+                        this.draw_win_cur_area(gameLib, 138, 270 + i * 90, 684, 80, winFlg, curType, 100, 14 + i);
                         this.drawString_sub(gameLib, shopStr[i], 480, 298 + i * 90, 9);
                     }
                 }
@@ -307,7 +307,7 @@ public partial class gameSystem
                             winFlg |= 16384;
                             curType = 3;
                         }
-                        this.draw_win_cur_area(gameLib, 138, 370 + i * 90, 684, 80, winFlg, curType, 100, (long)(14 + i));
+                        this.draw_win_cur_area(gameLib, 138, 370 + i * 90, 684, 80, winFlg, curType, 100, 14 + i);
                         // ask_str is indexed as 1 - i, so the first button shows the second string
                         // and the reverse. The selection index and touch id still follow i.
                         this.drawString_sub(gameLib, gameSystem.ask_str[1 - i], 480, 398 + i * 90, 9);
@@ -483,7 +483,7 @@ public partial class gameSystem
                                         // two columns 240 apart, and lineNo / 2 picks the row. The
                                         // header already used two slots, so the first item lands
                                         // on row 1.
-                                        this.drawString_sub(gameLib, this.item_nam_tbl[(int)gameLib.have_item_list[itemPos * 7 + itemNo * 7]], pageX + KEY_DIR_SC_UP + 88 + lineNo % 2 * 240, pageY + baseY + 170 - KEY_DIR_16 + lineNo / 2 * KEY_DIR_16, 8);
+                                        this.drawString_sub(gameLib, this.item_nam_tbl[gameLib.have_item_list[itemPos * 7 + itemNo * 7]], pageX + KEY_DIR_SC_UP + 88 + lineNo % 2 * 240, pageY + baseY + 170 - KEY_DIR_16 + lineNo / 2 * KEY_DIR_16, 8);
                                         lineNo++;
                                     }
                                     itemPos += itemNo;
@@ -538,7 +538,7 @@ public partial class gameSystem
                                         }
                                         else
                                         {
-                                            this.drawString_sub(gameLib, this.item_nam_tbl[(int)gameLib.have_item_list[itemPos * 7 + itemNo * 7]], pageX + KEY_DIR_SC_UP + 88 - KEY_DIR_8 + lineNo % 2 * 242, pageY + baseY + 170 - KEY_DIR_16 + lineNo / 2 * KEY_DIR_16, 8);
+                                            this.drawString_sub(gameLib, this.item_nam_tbl[gameLib.have_item_list[itemPos * 7 + itemNo * 7]], pageX + KEY_DIR_SC_UP + 88 - KEY_DIR_8 + lineNo % 2 * 242, pageY + baseY + 170 - KEY_DIR_16 + lineNo / 2 * KEY_DIR_16, 8);
                                         }
                                         lineNo++;
                                     }
@@ -1014,7 +1014,7 @@ public partial class gameSystem
                         winFlg |= 16384;
                         curType = 3;
                     }
-                    this.draw_win_cur_area(gameLib, KEY_DIR_24, baseY + 314 + i * 80, 562, KEY_DIR_ANA_ALL3, winFlg, curType, 100, (long)(14 + i));
+                    this.draw_win_cur_area(gameLib, KEY_DIR_24, baseY + 314 + i * 80, 562, KEY_DIR_ANA_ALL3, winFlg, curType, 100, 14 + i);
                     this.drawString_sub(gameLib, gameSystem.ask_str[1 - i], 320, baseY + 314 + 8 + 4 + i * 80, 9);
                 }
             }
@@ -1039,7 +1039,7 @@ public partial class gameSystem
                         winFlg |= 16384;
                         curType = 3;
                     }
-                    this.draw_win_cur_area(gameLib, KEY_DIR_24, baseY + 254 + i * 80, 562, KEY_DIR_ANA_ALL3, winFlg, curType, 100, (long)(14 + i));
+                    this.draw_win_cur_area(gameLib, KEY_DIR_24, baseY + 254 + i * 80, 562, KEY_DIR_ANA_ALL3, winFlg, curType, 100, 14 + i);
                     this.drawString_sub(gameLib, gameSystem.ask_str[1 - i], 320, baseY + 254 + 8 + 4 + i * 80, 9);
                 }
             }
@@ -1079,7 +1079,7 @@ public partial class gameSystem
                         winFlg |= 16384;
                         curType = 3;
                     }
-                    this.draw_win_cur_area(gameLib, 88, 464 + i * 80 - KEY_DIR_26 + titleOfsY, 462, KEY_DIR_ANA_ALL3, winFlg, curType, 100, (long)(14 + i));
+                    this.draw_win_cur_area(gameLib, 88, 464 + i * 80 - KEY_DIR_26 + titleOfsY, 462, KEY_DIR_ANA_ALL3, winFlg, curType, 100, 14 + i);
                     this.drawString_sub(gameLib, reviewStr[i], 319, 472 + i * 80 - KEY_DIR_26 + titleOfsY, 9);
                 }
                 this.setFont(0, KEY_DIR_10);

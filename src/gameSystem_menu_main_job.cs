@@ -117,7 +117,7 @@ public partial class gameSystem {
 		if(board_idx < 0) return;
 
 		// 未確認なら
-		if (((int)app.scr_flg[1712] & (1 << (board_idx * 2))) == 0) {
+		if ((app.scr_flg[1712] & (1 << (board_idx * 2))) == 0) {
 			// 条件確認
 			app.scr_flg[1712] |= (sbyte)(1 << (board_idx * 2));
 
@@ -145,7 +145,7 @@ public partial class gameSystem {
 			// Bit 2*i marks board set i as granted and bit 2*i+1 marks its dialog as shown. Only
 			// sets that are granted but not yet shown are reported, and each is marked shown so it
 			// is reported once.
-			if (((int)app.scr_flg[1712] & (1 << (i * 2))) != 0 && ((int)app.scr_flg[1712] & (1 << ((i * 2) + 1))) == 0)
+			if ((app.scr_flg[1712] & (1 << (i * 2))) != 0 && (app.scr_flg[1712] & (1 << ((i * 2) + 1))) == 0)
 			{
 				// 未確認なら
 				app.scr_flg[1712] |= (sbyte)(1 << ((i * 2) + 1));
@@ -353,7 +353,7 @@ public partial class gameSystem {
 			// The candidate job is written into scr_hensu temporarily so the stat lookups show it.
 			// The old value is restored below, and every return between these two points must
 			// restore it too.
-			app.scr_hensu[3394 + j] = (short)app.shop_item_list[app.itemIdx];
+			app.scr_hensu[3394 + j] = app.shop_item_list[app.itemIdx];
 			
 			__setColor(app, 0x00ffffff);
 			for(i = 0; i < 2; i++) {
@@ -739,7 +739,7 @@ public partial class gameSystem {
 			if(app.genCnt != 0) {
 				app.genCnt--;
 				if(app.genCnt == 0 && (app.btl_model_load_flg & (1 << app.scr_hensu[269 + app.show_chr])) == 0) {
-					soubi_chr_img_get(app, (int)app.show_chr, 3.0f, 3.0f, 3.0f, app.equ_wep, app.equ_amr, app.equ_ace, app.equ_hed);
+					soubi_chr_img_get(app, app.show_chr, 3.0f, 3.0f, 3.0f, app.equ_wep, app.equ_amr, app.equ_ace, app.equ_hed);
 				}
 			}
 		}

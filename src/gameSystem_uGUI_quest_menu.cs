@@ -853,7 +853,7 @@ public partial class gameSystem {
 					__setColor(app, 0x00FFFFFF);
 					for( i = 0; i < sub_quest_mon_cnt.GetLength( 0 ); i++ )
 					{
-						if( no == (int)sub_quest_mon_cnt[ i, 0 ] && app.scr_flg[ sub_quest_mon_cnt[ i, 1 ] ] > 0 )
+						if( no == sub_quest_mon_cnt[ i, 0 ] && app.scr_flg[ sub_quest_mon_cnt[ i, 1 ] ] > 0 )
 						{
 							sub_cntAft = sub_quest_mon_cnt[ i, 2 ];
 							if( sub_quest_mon_cnt[ i, 6 ] == 0 )
@@ -929,10 +929,10 @@ public partial class gameSystem {
 			if( app.have_item_list_max > 1 )
 			{
 				draw_ptn_sub2( app, 244, 20 - app.sysTim / 4 % 4, ofy + 292, 100, 100, 0, 70, 100, 0, 0, 0, 0, 0, 0);
-				sys_key_req( 12, 20, ofy + 292 + 2, 50, 60, 1, 2 );
+				sys_key_req( KEY_DIR_SC_UP, 20, ofy + 292 + 2, 50, 60, 1, 2 );
 	
 				draw_ptn_sub2( app, 245, 20 + 532 + app.sysTim / 4 % 4, ofy + 292, 100, 100, 0, 70, 100, 0, 0, 0, 0, 0, 0);
-				sys_key_req( 13, 20 + 527, ofy + 292 + 2, 50, 60, 1, 2 );
+				sys_key_req( KEY_DIR_SC_DN, 20 + 527, ofy + 292 + 2, 50, 60, 1, 2 );
 			}
 		}
 		else
