@@ -163,25 +163,25 @@ public partial class gameSystem {
 
 	void draw_menu_back(GameLib app) { fillRectRGB(0, 0, 640, 960, unchecked((int)0xff000000), 0, 1); }
 
-	void sel_window_draw(GameLib app, int x, int y, string[] msg, string[] ans, int n, int cur, int touchBase, int rev, int a10) {
+	void sel_window_draw(GameLib app, int x, int y, string[] msg, string[] ans, int n, int cur, int touchBase, int rev, int ansOfsY) {
 		if (rev == 1) {
 			string[] r = new string[n];
 			for (int i = 0; i < n; i++) r[i] = ans[n - 1 - i];
 			ans = r;
 		}
-		sel_window_draw_sub(app, x, y, msg, ans, null, n, cur, touchBase, a10, 0, 0, 0);
+		sel_window_draw_sub(app, x, y, msg, ans, null, n, cur, touchBase, ansOfsY, 0, 0, 0);
 	}
 
 	// Question window across the screen from x: msg lines centred (a null one keeps a row for a line the
-	// caller draws), then n answer buttons 80 px apart (a10 shifts them); touch id touchBase + i unless
-	// touchBase < 0. a11 1: the list form inside the caller's own window, with no frame, its buttons below
-	// a12 rows of the caller's lines.
-	void sel_window_draw_sub(GameLib app, int x, int y, string[] msg, string[] ans, string[] a6, int n, int cur, int touchBase, int a10, int a11, int a12, int a13) {
-		int lines = msg == null ? 0 : msg.Length, rows = a11 != 0 ? a12 : lines;
+	// caller draws), then n answer buttons 80 px apart (ansOfsY shifts them); touch id touchBase + i unless
+	// touchBase < 0. inList 1: the list form inside the caller's own window, with no frame, its buttons below
+	// listRows rows of the caller's lines.
+	void sel_window_draw_sub(GameLib app, int x, int y, string[] msg, string[] ans, string[] a6, int n, int cur, int touchBase, int ansOfsY, int inList, int listRows, int a13) {
+		int lines = msg == null ? 0 : msg.Length, rows = inList != 0 ? listRows : lines;
 		int w = 640 - 2 * x, cx = x + w / 2;
-		int by = y + 24 + rows * 36 + (rows > 0 ? 12 : 0) + a10;
+		int by = y + 24 + rows * 36 + (rows > 0 ? 12 : 0) + ansOfsY;
 		int keep = draw_color;
-		if (a11 == 0) window_draw(app, x, y, w, by - y + n * 80 + 12, 1, 0, 100);
+		if (inList == 0) window_draw(app, x, y, w, by - y + n * 80 + 12, 1, 0, 100);
 		draw_color = 0xffffff;
 		for (int i = 0; i < lines; i++) drawString_sub(app, msg[i], cx, y + 24 + i * 36, 9);
 		for (int i = 0; i < n; i++) {
